@@ -1,0 +1,236 @@
+using UnityEngine;
+
+public class TrafficCar : MonoBehaviour {
+
+	public Transform Body;
+	public Transform[] SteeringWheels;
+	public Transform FrontWheels;
+	public Transform RearWheels;
+
+	public float WheelRadius = 0.25f;
+
+	protected float MaxSteering = 45f;
+	protected float SteeringPower = 5f;
+	protected float Accleration = 3f;
+	protected float MaxSpeed = 25f;
+	protected float MinSpeed = 10f;
+	protected float SteeringPredictionLength = 10f;
+
+	protected float Speed = 0f;
+	protected float Steering = 0f;
+	protected float Wheels = 0f;
+
+	protected float FrontRearAxis = 0f;
+	protected float BodyHeight = 0f;
+
+	public TrafficWaypoint currentWaypoint;
+	public System.Collections.Generic.List<TrafficWaypoint> NextWaypoints = new System.Collections.Generic.List<TrafficWaypoint>();
+	protected int Waypoints = 5;
+
+	protected int LayerMask = 1 << 10;
+	protected float BodyDistance = 0f;
+
+	protected int RayCastEvery = 5;
+	protected int RayCastCounter = 0;
+
+	protected float Gravity = 9.1f;
+	
+	protected bool Brake = false;
+	protected bool ReleaseBrake = false;
+
+	protected int CarLayerMask = 1 << 15;
+
+	void Start () {
+		// Zero means the axle geometry is not measured yet; if SetWaypoint ran first, Start skips
+		// this and keeps that queue.
+		if (FrontRearAxis == 0) {
+			FrontRearAxis = Vector3.Distance (FrontWheels.localPosition, RearWheels.localPosition);
+			BodyHeight = Body.transform.localPosition.y - FrontWheels.transform.localPosition.y;
+			for (int i = 0; i < Waypoints; i++) {
+				GetNewWaypoint();
+			}
+			// Body position as a fraction of the axle from the rear wheels; e.g. body 1.0 behind,
+			// axle 2.5 gives 0.4.
+			BodyDistance = Vector3.Distance(Body.transform.localPosition, RearWheels.localPosition) / FrontRearAxis;
+		}
+
+	}
+
+	/// <summary>
+	/// The first entry is always currentWaypoint; later ones are a random onward link of the last
+	/// entry, which must have at least one.
+	/// </summary>
+	void GetNewWaypoint () {
+		if (NextWaypoints.Count == 0) {
+			NextWaypoints.Add(currentWaypoint);
+		} else {
+			NextWaypoints.Add(NextWaypoints[NextWaypoints.Count-1].Connections[Random.Range (0, NextWaypoints[NextWaypoints.Count-1].Connections.Count)]);
+		}
+	}
+
+	public void SetWaypoint (TrafficWaypoint w) {
+
+		if (FrontRearAxis == 0) {
+			FrontRearAxis = Vector3.Distance (FrontWheels.localPosition, RearWheels.localPosition);
+			BodyHeight = Body.transform.localPosition.y - FrontWheels.transform.localPosition.y;
+			BodyDistance = Vector3.Distance(Body.transform.localPosition, RearWheels.localPosition) / FrontRearAxis;
+		}
+
+		currentWaypoint = w;
+		NextWaypoints = new System.Collections.Generic.List<TrafficWaypoint>();
+		for (int i = 0; i < Waypoints; i++) {
+			GetNewWaypoint ();
+		}
+		RearWheels.transform.position = w.transform.position;
+		FrontWheels.transform.position = w.transform.position;
+		Body.transform.position = w.transform.position;
+		// Needs at least two queued waypoints, so Waypoints must stay at two or more.
+		Body.transform.rotation = Quaternion.LookRotation (NextWaypoints [0].transform.position - NextWaypoints [1].transform.position);
+		Steering = 0;
+		Speed = 0;
+	}
+
+	void Update () {
+
+		if (currentWaypoint == null) {
+			return;
+		}
+		
+		float DTurn = 0;
+		float D = 0;
+		// Sums the sideways offsets of the path segments that lie within SteeringPredictionLength
+		// ahead; sharper bends give a larger DTurn.
+		for (int i = 0; i < Waypoints-1; i++) {
+			D += Vector3.Distance (NextWaypoints [i].transform.position, NextWaypoints [i + 1].transform.position);
+			if (D < SteeringPredictionLength) {
+				Vector3 RelativeToForward = NextWaypoints [i].transform.InverseTransformPoint (new Vector3 (NextWaypoints [i + 1].transform.position.x, NextWaypoints [i].transform.position.y, NextWaypoints [i + 1].transform.position.z));
+				DTurn += Mathf.Abs (RelativeToForward.x);
+			}
+		}
+
+		Vector3 Relative = Body.transform.InverseTransformPoint (new Vector3 (NextWaypoints [0].transform.position.x, Body.transform.position.y, NextWaypoints [0].transform.position.z));
+		
+		// Sine of the angle to the next point, within -1 to 1; a point at x 3, z 4 gives 0.6,
+		// about 27 degrees at MaxSteering 45.
+		float TargetSteer = Relative.x / Relative.magnitude;
+		
+		if (TargetSteer > Steering) {
+			
+			// Steering moves 2 per second, so centre to full lock takes half a second.
+			Steering += 2 * Time.deltaTime;
+			if (Steering > TargetSteer) {
+				Steering = TargetSteer;
+			}
+		}
+		
+		if (TargetSteer < Steering) {
+			
+			Steering -= 2 * Time.deltaTime;
+			if (Steering < TargetSteer) {
+				Steering = TargetSteer;
+			}
+		}
+		
+		// Popping and refilling keeps the queue at Waypoints entries.
+		if (Relative.magnitude < 2) {
+			NextWaypoints.RemoveAt (0);
+			GetNewWaypoint ();
+		}
+		
+		float T = 0;
+		
+		// DTurn 0.3 gives throttle 0.7; 1 or more gives none, so the car slows.
+		if (DTurn < 1f) {
+			T = 1-DTurn;
+		} else {
+			T = 0;
+		}
+		
+		if (Brake) {
+			T = 0;
+		}
+		if(Speed < MinSpeed && !Brake) {
+			T = 1;
+		}
+		Speed += T * Accleration * Time.deltaTime;
+
+		if (T == 0) {
+			Speed -= 15 * Time.deltaTime;
+			if(Speed < 0) {Speed = 0;}
+		}
+
+		if (Speed > MaxSpeed) {
+			Speed = MaxSpeed;
+		}
+		Steering = Mathf.Clamp (Steering, -1, 1);
+		
+		foreach (Transform t in SteeringWheels) {
+		
+			t.localRotation = Quaternion.AngleAxis(Steering * MaxSteering, new Vector3(0, 1, 0)) * Quaternion.AngleAxis(Wheels, new Vector3(-1,0,0));
+		}
+		
+		Wheels += Speed * Time.deltaTime;
+		
+		Vector3 RearMove = Body.transform.rotation * new Vector3(0, 0, Speed) * Time.deltaTime;
+		RearWheels.transform.position += RearMove;
+		
+		RaycastHit Hit = new RaycastHit ();
+		
+		// Only ground from 2 above to 4 below the wheel is found; on a miss the wheel keeps its
+		// moved position.
+		if (Physics.Raycast (new Vector3 (RearWheels.transform.position.x, RearWheels.transform.position.y + 2, RearWheels.transform.position.z), new Vector3 (0, -1, 0), out Hit, 6, LayerMask)) {
+			RearWheels.transform.position = Hit.point + new Vector3 (0, WheelRadius, 0);
+		}
+		
+		Vector3 F = (Quaternion.AngleAxis (Steering * MaxSteering, new Vector3 (0, 1, 0)) * new Vector3 (0, 0, (1 / FrontRearAxis) * SteeringPower * Speed));
+		
+		Vector3 FrontMove = FrontWheels.transform.position + ((Body.rotation * new Vector3 (F.x, 0, 0)) * Time.deltaTime);
+		
+		if (Physics.Raycast (new Vector3 (FrontMove.x, FrontMove.y + 2, FrontMove.z), new Vector3 (0, -1, 0), out Hit, 6, LayerMask)) {
+			FrontMove = Hit.point + new Vector3 (0, WheelRadius, 0);
+		}
+		// A clear probe releases the brake one frame later, after this frame's throttle has used
+		// it.
+		if (ReleaseBrake) {
+			Brake = false;
+			ReleaseBrake = false;
+		}
+
+
+		//RACAST
+		float ColliderTest = 2 + Speed / 2;
+		float BodyWidth = 1.5f;
+		// Probes run every RayCastEvery+1 frames; Brake holds between them.
+		if (RayCastCounter == RayCastEvery) {
+			Vector3 A = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / 2, 0, -FrontRearAxis/2);
+			Vector3 B = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / -2, 0, -FrontRearAxis/2);
+			// The 0.1 keeps the direction non-zero when stopped.
+			Vector3 C = (Body.rotation * new Vector3 (F.x, 0, 0) + Body.rotation * new Vector3(0, 0, Speed + 0.1f)).normalized;
+			if(Physics.Raycast(A, C, out Hit, FrontRearAxis + ColliderTest, CarLayerMask) ||  Physics.Raycast(B, C, out Hit, FrontRearAxis + ColliderTest, CarLayerMask)) {
+				Brake = true;
+			} else {
+				Debug.DrawLine(A, A + C * (FrontRearAxis + ColliderTest), Color.green, 20);
+				Debug.DrawLine(B, B + C * (FrontRearAxis + ColliderTest), Color.green, 20);
+				ReleaseBrake = true;
+			}
+		}
+
+		Body.transform.rotation = Quaternion.LookRotation (FrontMove - RearWheels.transform.position);
+		
+		Body.transform.position = RearWheels.position + (FrontMove - RearWheels.position) * BodyDistance + new Vector3 (0, BodyHeight, 0);
+		
+		// Re-placing the front wheels keeps the wheelbase at exactly FrontRearAxis.
+		FrontWheels.transform.position = RearWheels.transform.position + Body.transform.rotation * new Vector3 (0, 0, FrontRearAxis);
+		
+		RearWheels.localRotation = Body.transform.rotation * Quaternion.AngleAxis(Wheels, new Vector3(1,0,0));
+		FrontWheels.localRotation = Body.transform.rotation;
+
+		if (RayCastCounter == RayCastEvery) {
+			RayCastCounter = 0;
+		} else {
+			RayCastCounter ++;
+		}
+
+
+	}
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+public class Trophy : MonoBehaviour {
+	public Material alreadyMaterial;
+	protected bool already;
+	protected int num;
+
+	void OnTriggerEnter(Collider col) {
+		if (col.gameObject.layer != 9) { //Player
+			return;
+		}
+		// The achievement counts only trophies not taken before, but the save and display run each
+		// time.
+		if (!already) {
+			AchievementTracker.AddTrophy();
+		}
+		TrophyDisplay.Instance.Show();
+		AudioSource.PlayClipAtPoint(NewPauseMenu.Instance.CollectSound, Vector3.zero, PlayerData.GetSoundVolume());
+		PlayerData.AddTrophy(num);
+		PlayerData.Save();
+		// Hides the trophy so it cannot fire again this run.
+		gameObject.SetActive(false);
+		MainGame.Instance.TrophyFound = true;
+	}
+
+	public void Reset() {
+		// Trophies are kept per level number, so this must run after MainGame.LevelNum is set.
+		num = FindObjectOfType<MainGame>().LevelNum;
+		already = PlayerData.GetTrophy(num);
+		if (already) {
+			renderer.material = alreadyMaterial;
+		}
+	}
+
+	// Use this for initialization
+	void Start () {
+		Reset();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
