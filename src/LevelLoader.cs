@@ -190,7 +190,7 @@ public class LevelLoader : MonoBehaviour {
 				Phase -= Time.unscaledDeltaTime * 2f;
 				if (Phase <= 0f) {
 					Phase = 0f;
-					IngameMenu.Paused = false;
+					if (NewPauseMenu.Instance != null) NewPauseMenu.Instance.ShowMe = false;
 					Time.timeScale = 1f;
 					Background.enabled = false;
 					Loader.enabled = false;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Tracking;
 
 public class MainGame : MonoBehaviour {
 	public int LevelNum;
@@ -30,7 +29,7 @@ public class MainGame : MonoBehaviour {
 	protected CarControl Player;
 	protected float Miles = 0;
 	protected GoalZone goalZone;
-	protected IngameMenu menu;
+	protected NewPauseMenu menu;
 	public float TimeLeft = 60;
 	protected float startTime;
 
@@ -173,7 +172,7 @@ public class MainGame : MonoBehaviour {
 	void Update () {
 		if (level == null) return;
 		if (Player == null) return;
-		if (menu == null) menu = IngameMenu.Instance;
+		if (menu == null) menu = NewPauseMenu.Instance;
 		if (goalZone == null) goalZone = GoalZone.Instance;
 
 		if (ending) {
