@@ -69,6 +69,7 @@ public class Dollar : MonoBehaviour {
 			Collected = true;
 			
 			NewPauseMenu.Instance.AddMoneyFound();
+			AchievementTracker.AddMoneyFound(50);
 			
 			collider.enabled = false;
 			

@@ -230,9 +230,8 @@ public class EndScreen : MonoBehaviour
 		// level num stays 0, so Next is never locked.
 		if (LevelData.Levels.Count > instance.LevelNum + 1)
 		{
-			// The requirement is read from the current level's entry, not from the entry at
-			// LevelNum + 1.
-			Level level = LevelData.Levels[instance.LevelNum];
+			// The requirement is read from the next level's entry.
+			Level level = LevelData.Levels[instance.LevelNum + 1];
 			num = level.NeededStars;
 		}
 		if (PlayerData.GetStars() < num)

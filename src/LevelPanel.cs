@@ -123,9 +123,8 @@ public class LevelPanel : MonoBehaviour
 			Levels[l].FrameName = "Level" + levelText + ".png";
 			
 			
-			// PlayerData is keyed by level number starting at 1, while LevelData.Levels is indexed
-			// from 0.
-			int LevelStars = PlayerData.GetLevelStars(l + startLevel + 1);
+			// PlayerData is keyed by the level's own number, as MainGame and Trophy store it.
+			int LevelStars = PlayerData.GetLevelStars(l + startLevel);
 			
 			this.Stars[l * 3].enabled = LevelStars > 0;
 			this.Stars[l * 3 + 1].enabled = LevelStars > 1;
@@ -136,7 +135,7 @@ public class LevelPanel : MonoBehaviour
 			
 			LevelNums[l].Text = lt;
 			
-			int LevelTime = PlayerData.GetLevelTime(l + startLevel + 1);
+			int LevelTime = PlayerData.GetLevelTime(l + startLevel);
 			// Zero means no recorded time and shows a placeholder.
 			if(LevelTime == 0)
 			{
@@ -167,7 +166,7 @@ public class LevelPanel : MonoBehaviour
 					LockedText[l].Text = LevelData.Levels[l + startLevel].NeededStars + "";
 	
 				}
-				Trophies[l].enabled = PlayerData.GetTrophy(startLevel + l + 1);
+				Trophies[l].enabled = PlayerData.GetTrophy(startLevel + l);
 			}
 			else
 			{

@@ -494,7 +494,6 @@ public class NewMainMenu : MonoBehaviour {
 					StatsScreen.ShowGripDifference(CarStats.GetGrip(Garage.CurrentCar));
 					
 					UpdateMoney();
-					AchievementTracker.AddTires();
 					
 					Garage.ShowCurrentCar();
 					
@@ -522,7 +521,6 @@ public class NewMainMenu : MonoBehaviour {
 					StatsScreen.ShowGripDifference(CarStats.GetGrip(Garage.CurrentCar));
 					
 					UpdateMoney();
-					AchievementTracker.AddTires();
 					
 					Garage.ShowCurrentCar();
 					
