@@ -208,6 +208,12 @@ public class MainGame : MonoBehaviour {
 				if (TimePerc < level.TimePercentage) {
 					NewPauseMenu.Instance.Star1.enabled = false;
 				}
+				// The touch areas (or auto accelerate) and the steering control or the device's tilt
+				// drive the bus; tilt reaches full lock at the angle the settings icon shows.
+				Player.motorInput = PlayerData.GetInputAutoAccelerate() ? 1f : ThrottleArea.Value;
+				Player.brakeInput = BrakeArea.Value;
+				Player.steerInput = PlayerData.GetInputConcept() == 0 ? NewPauseMenu.Instance.Controller.Steering :
+					Mathf.Clamp(Mathf.Asin(Mathf.Clamp(Input.acceleration.x, -1f, 1f)) * Mathf.Rad2Deg / (10f + 30f * PlayerData.GetInputTilt()), -1f, 1f);
 				WheelCollider frontRight = Player.WheelFR.GetComponent<WheelCollider>();
 				WheelCollider frontLeft = Player.WheelFL.GetComponent<WheelCollider>();
 				WheelCollider backRight = Player.WheelRR.GetComponent<WheelCollider>();
@@ -239,6 +245,8 @@ public class MainGame : MonoBehaviour {
 					HighspeedTimer0 = 0;
 				}
 				if (v * SpeedConversion[1] > 50) {
+					// Each rise past 50 mph counts once for the speed medal.
+					if (HighspeedTimer1 == 0) AchievementTracker.AddSpeed();
 					HighspeedTimer1 += Time.deltaTime;
 					if (HighspeedTimer1 > 10)AchievementTracker.SetHighspeed(2);
 				} else {
