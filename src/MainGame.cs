@@ -209,11 +209,11 @@ public class MainGame : MonoBehaviour {
 					NewPauseMenu.Instance.Star1.enabled = false;
 				}
 				// The touch areas (or auto accelerate) and the steering control or the device's tilt
-				// drive the bus; tilt reaches full lock at the angle the settings icon shows.
+				// drive the bus; the device turned like a wheel reaches full lock at the settings' angle.
 				Player.motorInput = PlayerData.GetInputAutoAccelerate() ? 1f : ThrottleArea.Value;
 				Player.brakeInput = BrakeArea.Value;
 				Player.steerInput = PlayerData.GetInputConcept() == 0 ? NewPauseMenu.Instance.Controller.Steering :
-					Mathf.Clamp(Mathf.Asin(Mathf.Clamp(Input.acceleration.x, -1f, 1f)) * Mathf.Rad2Deg / (10f + 30f * PlayerData.GetInputTilt()), -1f, 1f);
+					Mathf.Clamp(Mathf.Atan2(-Input.acceleration.y, -Input.acceleration.x) * Mathf.Rad2Deg / (10f + 30f * PlayerData.GetInputTilt()), -1f, 1f);
 				WheelCollider frontRight = Player.WheelFR.GetComponent<WheelCollider>();
 				WheelCollider frontLeft = Player.WheelFL.GetComponent<WheelCollider>();
 				WheelCollider backRight = Player.WheelRR.GetComponent<WheelCollider>();
