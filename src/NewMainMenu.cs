@@ -550,7 +550,7 @@ public class NewMainMenu : MonoBehaviour {
             }
             else
             {
-                if (PlayerData.GetMoney() >= CarStats.Prices[Garage.CurrentCar])
+                if (!PlayerData.IsBusBought(Garage.CurrentCar) && PlayerData.GetMoney() >= CarStats.Prices[Garage.CurrentCar])
                 {
                     Time.timeScale = 1.0f;
                     AudioSource.PlayClipAtPoint(BuySound, Vector3.zero, PlayerData.GetSoundVolume());
