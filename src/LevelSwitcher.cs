@@ -70,8 +70,8 @@ public class LevelSwitcher : MonoBehaviour {
         this.ChangeLight();
 		Levels[num].SetActive(true);
 		LevelComponent comp = Levels[num].GetComponent<LevelComponent>();
-		comp.ResetLevel();
 		MainGameObject.LevelNum = num;
+		comp.ResetLevel();
 		MainGameObject.StartLevel();
 		Medal.Instance.CanShow = false;
 
