@@ -90,9 +90,8 @@ public class NewMainMenu : MonoBehaviour {
 	protected Dictionary<int, CarStats> Cars = new Dictionary<int, CarStats>();
 	
     /// <summary>
-    /// Refreshes the displayed balance only on the first call after FirstUpdate is set. Update()
-    /// polls this every 0.25 s, but later calls do nothing. After the first call, the label is kept
-    /// current by CurrencyChanged and by the direct assignments in Start.
+    /// Refreshes the displayed balance (FirstUpdate stays set). Update() polls
+    /// this every 0.25 s and every purchase calls it; CurrencyChanged also keeps the label current.
     /// </summary>
     public void UpdateMoney () 
 	{
@@ -110,7 +109,6 @@ public class NewMainMenu : MonoBehaviour {
             {
                 MoneyText.Text = AddPoints(PlayerData.GetMoney());
             }
-            FirstUpdate = false;
         }
     }
 	
