@@ -26,10 +26,25 @@ public static class Play
 			{
 				RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!f.IsLiteral && !f.IsInitOnly) initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
+					if (!f.IsLiteral) initial.Add(new KeyValuePair<FieldInfo, object>(f, Copy(f.GetValue(null))));
 			}
 		}
-		foreach (var pair in initial) pair.Key.SetValue(null, Copy(pair.Value));
+		foreach (var pair in initial)
+		{
+			if (!pair.Key.IsInitOnly) pair.Key.SetValue(null, Copy(pair.Value));
+			else if (pair.Value is IList list)
+			{
+				IList live = (IList)pair.Key.GetValue(null);
+				live.Clear();
+				foreach (object item in list) live.Add(item);
+			}
+			else if (pair.Value is IDictionary map)
+			{
+				IDictionary live = (IDictionary)pair.Key.GetValue(null);
+				live.Clear();
+				foreach (DictionaryEntry e in map) live.Add(e.Key, e.Value);
+			}
+		}
 	}
 
 	static object Copy(object value)
