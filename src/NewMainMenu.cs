@@ -538,6 +538,7 @@ public class NewMainMenu : MonoBehaviour {
 					
 					AchievementTracker.SpendMoney(CarStats.Prices[Garage.CurrentCar]);
 					AchievementTracker.AddBus();
+					Tracking.BusBought(Garage.CurrentCar, 0, CarStats.Prices[Garage.CurrentCar]);
 					
 					PlayerData.BusBought(Garage.CurrentCar);
                     StoreInventory.TakeItem("currency_cash", CarStats.Prices[Garage.CurrentCar]);
@@ -556,6 +557,7 @@ public class NewMainMenu : MonoBehaviour {
 					
 					AchievementTracker.SpendMoney(CarStats.Prices[Garage.CurrentCar]);
 					AchievementTracker.AddBus();
+					Tracking.BusBought(Garage.CurrentCar, 0, CarStats.Prices[Garage.CurrentCar]);
 					
                     PlayerData.BusBought(Garage.CurrentCar);
                     PlayerData.AddMoney(-CarStats.Prices[Garage.CurrentCar]);
