@@ -109,8 +109,7 @@ public static class WorldScene
 		switcherOfLevels.Camera = mainCamera;
 
 		// The trophies are made after LevelSwitcher: a trophy takes its level number from
-		// MainGame.LevelNum in its Start (Trophy.Reset), which must run after LevelSwitcher.Start
-		// has set it; LevelComponent.ResetLevel calls Trophy.Reset before DoSwitchLevel sets it.
+		// MainGame.LevelNum in its Start (Trophy.Reset), which runs after LevelSwitcher.Start set it.
 		Material trophyFound = SceneKit.NewMaterial("TrophyAlreadyFound");
 		for (int i = 0; i < LevelCount; i++) LevelTrophy(level[i], GoalDistance(i), trophyFound);
 

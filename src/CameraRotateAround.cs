@@ -40,7 +40,7 @@ public class CameraRotateAround : MonoBehaviour
 			
 			Vector3 targetOffset = new Vector3(0f, 6f, 0f);
 			Vector3 pos = around.transform.position + targetOffset;
-			Vector3 targetPos = pos - around.transform.rotation * new Vector3(0,0,Distance);
+			Vector3 targetPos = pos + around.transform.rotation * newRot * new Vector3(0,0,Distance);
 			
 			int mask = 0;
 			mask += (1 << 10);

@@ -122,7 +122,7 @@ public class ColliderUpdater : MonoBehaviour
 				for (int y = -1; y <= 1; ++y)
 				{
 					int index = GetZoneIndex(px + x, py + y);
-					if (Colliders.Count > index && index >= 0)
+					if (px + x >= 0 && px + x < ZonesX && Colliders.Count > index && index >= 0)
 					{
 						for (int j = 0; j < Colliders[index].l.Count; ++j)
 						{
