@@ -26,12 +26,4 @@ public static class AdMob
 		InterstitialsDisplayed++;
 		InterstitialReady = false;
 	}
-
-	/// <summary>TEST ONLY: clear the counts. Handlers stay (the game attaches them once per process).</summary>
-	public static void ResetForTests()
-	{
-		InterstitialRequests = 0;
-		InterstitialsDisplayed = 0;
-		InterstitialReady = false;
-	}
 }

@@ -23,11 +23,4 @@ public static class FlurryAndroid
 	{
 		Events.Add(new LoggedEvent { Name = eventName, Parameters = new Dictionary<string, string>(parameters), IsTimed = isTimed });
 	}
-
-	/// <summary>TEST ONLY: forget what was recorded.</summary>
-	public static void ResetForTests()
-	{
-		Sessions.Clear();
-		Events.Clear();
-	}
 }

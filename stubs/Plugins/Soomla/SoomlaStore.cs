@@ -64,16 +64,5 @@ namespace Soomla.Store
 				StoreEvents.OnMarketPurchase((PurchasableVirtualItem)item, "", new Dictionary<string, string>());
 			StoreInventory.GiveItem(itemId, 1);
 		}
-
-		/// <summary>TEST ONLY: forget assets, balances, purchase requests, pending answers and handlers.</summary>
-		public static void ResetForTests()
-		{
-			Items.Clear();
-			Initialized = false;
-			IabServiceStarted = false;
-			PurchaseRequests.Clear();
-			StoreInventory.Clear();
-			StoreEvents.Clear();
-		}
 	}
 }

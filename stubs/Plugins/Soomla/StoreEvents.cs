@@ -29,14 +29,6 @@ namespace Soomla.Store
 			pending.Add(answer);
 		}
 
-		internal static void Clear()
-		{
-			pending.Clear();
-			OnMarketItemsRefreshFinished = null;
-			OnMarketPurchase = null;
-			OnCurrencyBalanceChanged = null;
-		}
-
 		void Update()
 		{
 			Action[] answers = pending.ToArray();

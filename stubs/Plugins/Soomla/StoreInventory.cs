@@ -53,11 +53,6 @@ namespace Soomla.Store
 		/// <summary>Balances are local already; nothing to read back.</summary>
 		public static void RefreshLocalInventory() { }
 
-		/// <summary>Forget every balance (tests start clean).</summary>
-		public static void Clear()
-		{
-			balances.Clear();
-		}
 
 		static void ChangeBalance(string itemId, VirtualItem item, int amount)
 		{

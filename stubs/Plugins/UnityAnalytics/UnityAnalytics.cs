@@ -24,12 +24,5 @@ namespace UnityEngine.Cloud.Analytics
 		{
 			Events.Add(new CustomEventRecord { Name = customEventName, Data = new Dictionary<string, object>(eventData) });
 		}
-
-		/// <summary>TEST ONLY: forget what was recorded.</summary>
-		public static void ResetForTests()
-		{
-			StartedProjects.Clear();
-			Events.Clear();
-		}
 	}
 }
