@@ -11,7 +11,6 @@ public class MenuTests
 	/// <summary>A fresh launch with a clean store, holding that much cash on the platform's path.</summary>
 	internal static void Boot(RuntimePlatform platform, int cash = 0)
 	{
-		SoomlaStore.ResetForTests();
 		Play.Boot(platform);
 		if (platform == Win) PlayerPrefs.SetInt("Money", cash);
 		else StoreInventory.GiveItem("currency_cash", cash);
