@@ -109,9 +109,14 @@ public class WorldTests
 		EnterWorld(language: SystemLanguage.German);
 		Play.Do("touch ThrottleArea 1.5");
 		Assert.True(Shows("text SpeedUnitText: km/h"));
+		Bus.position += Vector3.up * 3;   // airborne for 0.5 s: one jump
+		Play.Do("wait 0.5");
+		Bus.position -= Vector3.up * 3;
+		Play.Do("wait 0.1");
 		z = Ahead;
 		Fail();
 		Assert.InRange(AchievementTracker.MilesDriven * 1609.34f, z * 0.9f, z * 1.1f);
+		Assert.Equal(1, AchievementTracker.Jumps);
 		Play.NoExceptions();
 	}
 

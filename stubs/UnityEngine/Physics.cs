@@ -172,7 +172,8 @@ namespace UnityEngine
         public float brakeTorque;
         public float steerAngle;
         public float rpm { get; set; }
-        public bool isGrounded { get { return true; } }
+        // Touching: something solid within the wheel's radius and suspension travel below its centre.
+        public bool isGrounded { get { RaycastHit h; return Physics.Raycast(transform.TransformPoint(center), -transform.up, out h, radius + suspensionDistance) && !h.collider.isTrigger; } }
         internal override Box WorldBox() { return Box.Around(transform, center, Vector3.one * (radius * 2f)); }
         public bool GetGroundHit(out WheelHit hit)
         {
