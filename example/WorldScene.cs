@@ -56,7 +56,7 @@ public static class WorldScene
 		CameraRotateAround rotateAround = view.AddComponent<CameraRotateAround>();
 		view.AddComponent<AudioListener>();
 
-		Add(roots, "Fog").AddComponent<Fog>().FogColor = new Color(0.7f, 0.6f, 0.5f);
+		Add(roots, "Fog").AddComponent<Fog>();
 
 		// The 2D layer.
 		GameObject guiRoot = Add(roots, "GUI");

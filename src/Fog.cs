@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The scene's linear fog. QualityManager calls UpdateFog after each quality change; quality
-/// levels from NoFogQuality on (higher currentQuality is lower quality) draw without fog.
+/// The scene's linear fog; LevelSwitcher gives it each level's colour. QualityManager calls
+/// UpdateFog after each quality change; quality levels from NoFogQuality on (higher
+/// currentQuality is lower quality) draw without fog.
 /// </summary>
 public class Fog : MonoBehaviour {
 	public static Fog Instance;
 	
-	public Color FogColor = Color.gray;
 	public float StartDistance = 50;
 	public float EndDistance = 300;
 	public int NoFogQuality = 6;
@@ -23,7 +23,6 @@ public class Fog : MonoBehaviour {
 	public void UpdateFog() {
 		RenderSettings.fog = QualityManager.currentQuality < NoFogQuality;
 		RenderSettings.fogMode = FogMode.Linear;
-		RenderSettings.fogColor = FogColor;
 		RenderSettings.fogStartDistance = StartDistance;
 		RenderSettings.fogEndDistance = EndDistance;
 	}
