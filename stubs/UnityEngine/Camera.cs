@@ -1,11 +1,8 @@
 // Part of the stand-in of the Unity 4 engine: Camera with real screen/viewport/world maths for orthographic and perspective cameras.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Color = 2, Depth = 3, Nothing = 4 }
-
     public class Camera : Behaviour
     {
         public bool orthographic;
@@ -14,12 +11,7 @@ namespace UnityEngine
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
         public float depth;
-        public int cullingMask = -1;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Rect rect = new Rect(0, 0, 1, 1);
-        public bool hdr;
-        public bool useOcclusionCulling = true;
         float aspectValue = -1f;
 
         public float aspect
@@ -27,10 +19,8 @@ namespace UnityEngine
             get { return aspectValue > 0f ? aspectValue : (float)Screen.width / Math.Max(1, Screen.height); }
             set { aspectValue = value; }
         }
-        public void ResetAspect() { aspectValue = -1f; }
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
-        public Rect pixelRect { get { return new Rect(0, 0, Screen.width, Screen.height); } set { } }
 
         internal static void ResetState() { }
 
@@ -46,16 +36,6 @@ namespace UnityEngine
                     if (first == null) first = c;
                 }
                 return first;
-            }
-        }
-        public static Camera current { get { return main; } }
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var l = new List<Camera>();
-                foreach (Camera c in Host.ActiveComponents(typeof(Camera))) if (c.enabled) l.Add(c);
-                return l.ToArray();
             }
         }
 
@@ -109,7 +89,5 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 w) { return ViewportToScreenPoint(WorldToViewportPoint(w)); }
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
         public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
-
-        public void Render() { }
     }
 }

@@ -36,14 +36,11 @@ namespace UnityEngine
         static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
         internal static readonly List<AsyncOperation> pendingLoads = new List<AsyncOperation>();
         static bool quitMessagesSent;
-        internal static bool inFrame;
 
-        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> prevKeys = new HashSet<KeyCode>();
         internal static readonly bool[] mouseDown = new bool[3], mouseUp = new bool[3];
         static readonly bool[] prevMouse = new bool[3];
-        internal static readonly HashSet<string> buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
-        static readonly HashSet<string> prevButtons = new HashSet<string>();
 
         internal static void Print(string line)
         {
@@ -70,14 +67,13 @@ namespace UnityEngine
             pendingDestroys.Clear();
             pendingLoads.Clear();
             Exceptions.Clear(); Logs.Clear(); Sounds.Clear(); GuiLabels.Clear();
-            QuitRequested = false; quitMessagesSent = false; inFrame = false;
-            Keys.Clear(); keysDown.Clear(); keysUp.Clear(); prevKeys.Clear();
+            QuitRequested = false; quitMessagesSent = false;
+            Keys.Clear(); keysDown.Clear(); prevKeys.Clear();
             for (int i = 0; i < 3; i++) { MouseButtons[i] = false; mouseDown[i] = false; mouseUp[i] = false; prevMouse[i] = false; }
             MousePosition = Vector3.zero;
             Touches.Clear(); Axes.Clear();
-            Buttons.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); prevButtons.Clear();
+            Buttons.Clear();
             Acceleration = Vector3.zero;
-            Input.multiTouchEnabled = true;
             FrameTime = 1f / 30f;
             ScreenWidth = 1280; ScreenHeight = 720;
             Platform = RuntimePlatform.Android;
@@ -89,7 +85,6 @@ namespace UnityEngine
             RenderSettings.ResetState();
             Physics.ResetState();
             Camera.ResetState();
-            AudioListener.ResetState();
         }
 
         public static void RegisterScene(int index, string name, Action build)
@@ -109,7 +104,6 @@ namespace UnityEngine
             KeyValuePair<string, Action> scene;
             bool known = scenes.TryGetValue(index, out scene);
             Application.loadedLevelValue = index;
-            Time.levelLoadTime = Time.time;
             Application.loadedLevelNameValue = known ? scene.Key : "";
             if (!known) { Debug.LogError("Level " + index + " couldn't be loaded because it has not been added to the build settings."); return; }
             try { scene.Value(); }
@@ -122,9 +116,8 @@ namespace UnityEngine
         {
             Time.Advance(FrameTime);
 
-            keysDown.Clear(); keysUp.Clear();
+            keysDown.Clear();
             foreach (var k in Keys) if (!prevKeys.Contains(k)) keysDown.Add(k);
-            foreach (var k in prevKeys) if (!Keys.Contains(k)) keysUp.Add(k);
             prevKeys.Clear(); prevKeys.UnionWith(Keys);
             for (int i = 0; i < 3; i++)
             {
@@ -132,32 +125,23 @@ namespace UnityEngine
                 mouseUp[i] = !MouseButtons[i] && prevMouse[i];
                 prevMouse[i] = MouseButtons[i];
             }
-            buttonsDown.Clear(); buttonsUp.Clear();
-            foreach (var k in Buttons) if (!prevButtons.Contains(k)) buttonsDown.Add(k);
-            foreach (var k in prevButtons) if (!Buttons.Contains(k)) buttonsUp.Add(k);
-            prevButtons.Clear(); prevButtons.UnionWith(Buttons);
 
-            inFrame = true;
-            try
-            {
-                var list = Behaviours();
-                foreach (var b in list)
-                    if (Runs(b) && !b.started) { b.started = true; Call(b, "Start"); }
-                foreach (var b in list)
-                    if (b.started && Runs(b)) Call(b, "Update");
-                foreach (var b in list)
-                    if (Object.Alive(b) && b.go.activeInHierarchy) RunCoroutinesAndInvokes(b);
-                foreach (var b in list)
-                    if (b.started && Runs(b)) Call(b, "LateUpdate");
-                foreach (var b in list)
-                    if (b.started && Runs(b)) Call(b, "FixedUpdate");
-                Physics.Step();
-                GuiLabels.Clear();
-                foreach (var b in list)
-                    if (b.started && Runs(b)) Call(b, "OnGUI");
-                EndOfFrame();
-            }
-            finally { inFrame = false; }
+            var list = Behaviours();
+            foreach (var b in list)
+                if (Runs(b) && !b.started) { b.started = true; Call(b, "Start"); }
+            foreach (var b in list)
+                if (b.started && Runs(b)) Call(b, "Update");
+            foreach (var b in list)
+                if (Object.Alive(b) && b.go.activeInHierarchy) RunCoroutines(b);
+            foreach (var b in list)
+                if (b.started && Runs(b)) Call(b, "LateUpdate");
+            foreach (var b in list)
+                if (b.started && Runs(b)) Call(b, "FixedUpdate");
+            Physics.Step();
+            GuiLabels.Clear();
+            foreach (var b in list)
+                if (b.started && Runs(b)) Call(b, "OnGUI");
+            EndOfFrame();
         }
 
         public static void Run(float seconds)
@@ -184,7 +168,7 @@ namespace UnityEngine
             }
             foreach (var op in pendingLoads.ToArray())
             {
-                if (op.allowSceneActivation && (op.immediate || Time.frameCount > op.activationFrame))
+                if (op.allowSceneActivation && Time.frameCount > op.activationFrame)
                 {
                     pendingLoads.Remove(op);
                     LoadLevel(op.level);
@@ -197,7 +181,6 @@ namespace UnityEngine
 
         // ---- registry ----
         internal static void Register(GameObject go) { objects.Add(go); }
-        internal static List<GameObject> AllObjects() { return objects; }
 
         internal static List<MonoBehaviour> Behaviours()
         {
@@ -494,25 +477,15 @@ namespace UnityEngine
         // ---- coroutines and Invoke ----
         internal sealed class CoroutineState
         {
-            public MonoBehaviour owner;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-            public string methodName;
             public bool done;
-            public float waitUntil = float.MinValue;
             public object waitFor;
             public int lastFrame = -1;
-            public bool Contains(IEnumerator e) { foreach (var x in stack) if (ReferenceEquals(x, e)) return true; return false; }
-        }
-        internal sealed class InvokeState
-        {
-            public string methodName;
-            public float at;
-            public float repeat;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            var s = new CoroutineState { owner = owner, methodName = methodName };
+            var s = new CoroutineState();
             var handle = new Coroutine { state = s };
             if (routine == null) { s.done = true; return handle; }
             s.stack.Push(routine);
@@ -524,7 +497,6 @@ namespace UnityEngine
         static void Step(CoroutineState s)
         {
             s.lastFrame = Time.frameCount;
-            if (Time.time < s.waitUntil) return;
             if (s.waitFor != null)
             {
                 var c = s.waitFor as Coroutine;
@@ -543,8 +515,6 @@ namespace UnityEngine
                 if (!more) { s.stack.Pop(); continue; }
                 var cur = top.Current;
                 if (cur == null) return;
-                var w = cur as WaitForSeconds;
-                if (w != null) { s.waitUntil = Time.time + w.seconds; return; }
                 if (cur is Coroutine || cur is AsyncOperation) { s.waitFor = cur; return; }
                 var ie = cur as IEnumerator;
                 if (ie != null) { s.stack.Push(ie); continue; }
@@ -552,22 +522,13 @@ namespace UnityEngine
             }
         }
 
-        static void RunCoroutinesAndInvokes(MonoBehaviour b)
+        static void RunCoroutines(MonoBehaviour b)
         {
             if (b.coroutines.Count > 0)
             {
                 foreach (var s in b.coroutines.ToArray())
                     if (!s.done && s.lastFrame != Time.frameCount && Object.Alive(b)) Step(s);
                 b.coroutines.RemoveAll(s => s.done);
-            }
-            if (b.invokes.Count > 0)
-            {
-                foreach (var inv in b.invokes.ToArray())
-                {
-                    if (inv.at > Time.time || !Object.Alive(b)) continue;
-                    if (inv.repeat > 0f) inv.at += inv.repeat; else b.invokes.Remove(inv);
-                    Call(b, inv.methodName);
-                }
             }
         }
     }

@@ -61,8 +61,6 @@ namespace UnityEngine
         internal bool enabledFlag = true;
         public bool enabled { get { return enabledFlag; } set { enabledFlag = value; } }
         public bool isTrigger;
-        public PhysicMaterial material;
-        public PhysicMaterial sharedMaterial;
 
         internal virtual Box WorldBox() { var p = transform.position; return new Box { min = p, max = p }; }
         internal virtual bool HasShape { get { return true; } }
@@ -84,22 +82,6 @@ namespace UnityEngine
                 return null;
             }
         }
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-        {
-            hitInfo = new RaycastHit();
-            float t; Vector3 n;
-            Vector3 d = ray.direction.normalized;
-            if (!HasShape || !WorldBox().Ray(ray.origin, d, out t, out n) || t > distance) return false;
-            hitInfo = new RaycastHit { point = ray.origin + d * t, normal = n, distance = t, collider = this };
-            return true;
-        }
-
-        public Vector3 ClosestPointOnBounds(Vector3 position)
-        {
-            var b = WorldBox();
-            return Vector3.Min(Vector3.Max(position, b.min), b.max);
-        }
     }
 
     public class BoxCollider : Collider
@@ -109,58 +91,6 @@ namespace UnityEngine
         internal override Box WorldBox() { return Box.Around(transform, center, size); }
     }
 
-    public class SphereCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        internal override Box WorldBox() { return Box.Around(transform, center, Vector3.one * (radius * 2f)); }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center = Vector3.zero;
-        public float radius = 0.5f;
-        public float height = 2f;
-        public int direction = 1;
-        internal override Box WorldBox()
-        {
-            float d = radius * 2f, h = Math.Max(height, d);
-            var size = direction == 0 ? new Vector3(h, d, d) : direction == 1 ? new Vector3(d, h, d) : new Vector3(d, d, h);
-            return Box.Around(transform, center, size);
-        }
-    }
-
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh;
-        public bool convex;
-        public bool smoothSphereCollisions;
-        internal override void OnAdded()
-        {
-            var mf = gameObject.GetComponent<MeshFilter>();
-            if (mf != null) sharedMesh = mf.sharedMesh;
-        }
-        internal override bool HasShape { get { return sharedMesh != null; } }
-        internal override Box WorldBox()
-        {
-            if (sharedMesh == null) return base.WorldBox();
-            var b = sharedMesh.bounds;
-            return Box.Around(transform, b.center, b.size);
-        }
-    }
-
-    public struct WheelHit
-    {
-        public Vector3 point;
-        public Vector3 normal;
-        public Vector3 forwardDir;
-        public Vector3 sidewaysDir;
-        public float force;
-        public float forwardSlip;
-        public float sidewaysSlip;
-        public Collider collider;
-    }
-
     public class WheelCollider : Collider
     {
         public Vector3 center = Vector3.zero;
@@ -168,28 +98,10 @@ namespace UnityEngine
         public float suspensionDistance = 0.1f;
         public JointSpring suspensionSpring;
         public float mass = 1f;
-        public float motorTorque;
-        public float brakeTorque;
-        public float steerAngle;
         public float rpm { get; set; }
         // Touching: something solid within the wheel's radius and suspension travel below its centre.
         public bool isGrounded { get { RaycastHit h; return Physics.Raycast(transform.TransformPoint(center), -transform.up, out h, radius + suspensionDistance) && !h.collider.isTrigger; } }
         internal override Box WorldBox() { return Box.Around(transform, center, Vector3.one * (radius * 2f)); }
-        public bool GetGroundHit(out WheelHit hit)
-        {
-            var p = transform.TransformPoint(center) - transform.up * radius;
-            hit = new WheelHit { point = p, normal = Vector3.up, forwardDir = transform.forward, sidewaysDir = transform.right, force = mass * 9.81f };
-            return true;
-        }
-    }
-
-    public class PhysicMaterial : Object
-    {
-        public float dynamicFriction = 0.6f;
-        public float staticFriction = 0.6f;
-        public float bounciness;
-        public PhysicMaterial() { }
-        public PhysicMaterial(string name) { this.name = name; }
     }
 
     public class Rigidbody : Component
@@ -199,109 +111,30 @@ namespace UnityEngine
         public bool isKinematic;
         public bool useGravity = true;
         public float mass = 1f;
-        public float drag;
-        public float angularDrag = 0.05f;
-        public float maxAngularVelocity = 7f;
-        public bool freezeRotation;
-        public bool detectCollisions = true;
-        public int solverIterationCount = 6;
-        public float sleepVelocity = 0.14f;
-        public float sleepAngularVelocity = 0.14f;
-        public Vector3 inertiaTensor = Vector3.one;
-        Vector3 com;
-        public Vector3 centerOfMass { get { return com; } set { com = value; } }
-        public Vector3 worldCenterOfMass { get { return transform.TransformPoint(com); } }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void ResetCenterOfMass() { com = Vector3.zero; }
-        public void ResetInertiaTensor() { }
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() { return false; }
-
-        // Forces are recorded as an instant velocity change (no simulation).
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            if (isKinematic) return;
-            switch (mode)
-            {
-                case ForceMode.Force: velocity += force * (Time.fixedDeltaTime / Math.Max(mass, 1e-6f)); break;
-                case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-                case ForceMode.Impulse: velocity += force / Math.Max(mass, 1e-6f); break;
-                default: velocity += force; break;
-            }
-        }
-        public void AddForce(float x, float y, float z) { AddForce(new Vector3(x, y, z)); }
-        public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force)); }
-        public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
-        public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
-        public void AddTorque(Vector3 torque) { }
-        public void AddTorque(Vector3 torque, ForceMode mode) { }
-        public void AddRelativeTorque(Vector3 torque) { }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
-        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
-        public Vector3 GetPointVelocity(Vector3 worldPoint)
-        {
-            return velocity + Vector3.Cross(angularVelocity, worldPoint - worldCenterOfMass);
-        }
-        public Vector3 GetRelativePointVelocity(Vector3 relativePoint) { return GetPointVelocity(transform.TransformPoint(relativePoint)); }
     }
 
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Vector2 textureCoord { get; set; }
-        public Vector3 barycentricCoordinate { get; set; }
-        public int triangleIndex { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
-    }
-
-    public struct ContactPoint
-    {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public Collider thisCollider { get; set; }
-        public Collider otherCollider { get; set; }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public Rigidbody rigidbody { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; }
-        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
-        public Transform transform { get { return rigidbody != null ? rigidbody.transform : collider == null ? null : collider.transform; } }
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
-        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         static float Inf { get { return float.PositiveInfinity; } }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(origin, direction, out h, Inf, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(origin, direction, out h, distance, DefaultRaycastLayers); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast(origin, direction, out h, distance, layerMask); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, Inf, DefaultRaycastLayers); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, Inf, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float distance) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, distance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, float distance, int layerMask) { RaycastHit h; return Raycast(ray.origin, ray.direction, out h, distance, layerMask); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray.origin, ray.direction, out hitInfo, Inf, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, DefaultRaycastLayers); }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, distance, layerMask); }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
         {
@@ -310,14 +143,6 @@ namespace UnityEngine
             if (all.Count == 0) return false;
             hitInfo = all[0];
             return true;
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray.origin, ray.direction, Inf, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray.origin, ray.direction, distance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return RaycastAll(ray.origin, ray.direction, distance, layerMask); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Cast(origin, direction, distance, layerMask, false).ToArray();
         }
 
         static List<RaycastHit> Cast(Vector3 origin, Vector3 direction, float distance, int layerMask, bool nearestOnly)
@@ -331,7 +156,7 @@ namespace UnityEngine
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
                 float t; Vector3 n;
                 if (!c.WorldBox().Ray(origin, d, out t, out n) || t > distance) continue;
-                var h = new RaycastHit { point = origin + d * t, normal = n, distance = t, collider = c };
+                var h = new RaycastHit { point = origin + d * t, distance = t, collider = c };
                 if (nearestOnly)
                 {
                     if (hits.Count == 0) hits.Add(h);
@@ -343,26 +168,6 @@ namespace UnityEngine
             return hits;
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { RaycastHit h; return Linecast(start, end, out h, layerMask); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask)
-        {
-            return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask);
-        }
-
-        public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore)
-        {
-            long k = Key(a, b);
-            if (ignore) ignoredPairs.Add(k); else ignoredPairs.Remove(k);
-        }
-        public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-        {
-            int k = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
-            if (ignore) ignoredLayers.Add(k); else ignoredLayers.Remove(k);
-        }
         public static bool GetIgnoreLayerCollision(int layer1, int layer2)
         {
             return ignoredLayers.Contains(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
@@ -385,7 +190,6 @@ namespace UnityEngine
             previous = new Dictionary<long, Contact>();
             ignoredPairs.Clear();
             ignoredLayers.Clear();
-            gravity = new Vector3(0, -9.81f, 0);
         }
 
         static bool Live(Collider c) { return Object.Alive(c) && c.enabledFlag && c.gameObject.activeInHierarchy; }
@@ -443,28 +247,12 @@ namespace UnityEngine
             }
             else
             {
-                Deliver(c.a, "OnCollision" + phase, MakeCollision(c.a, c.b));
-                Deliver(c.b, "OnCollision" + phase, MakeCollision(c.b, c.a));
+                Deliver(c.a, "OnCollision" + phase, MakeCollision(c.b));
+                Deliver(c.b, "OnCollision" + phase, MakeCollision(c.a));
             }
         }
 
-        static Collision MakeCollision(Collider self, Collider other)
-        {
-            var rbSelf = self.attachedRigidbody;
-            var rbOther = other.attachedRigidbody;
-            Vector3 v = (rbSelf != null ? rbSelf.velocity : Vector3.zero) - (rbOther != null ? rbOther.velocity : Vector3.zero);
-            var a = self.WorldBox(); var b = other.WorldBox();
-            Vector3 p = (Vector3.Max(a.min, b.min) + Vector3.Min(a.max, b.max)) * 0.5f;
-            Vector3 nrm = (a.min + a.max) * 0.5f - (b.min + b.max) * 0.5f;
-            nrm = nrm.sqrMagnitude > 1e-12f ? nrm.normalized : Vector3.up;
-            return new Collision
-            {
-                collider = other,
-                rigidbody = rbOther,
-                relativeVelocity = v,
-                contacts = new[] { new ContactPoint { point = p, normal = nrm, thisCollider = self, otherCollider = other } }
-            };
-        }
+        static Collision MakeCollision(Collider other) { return new Collision { collider = other }; }
 
         static void Deliver(Collider to, string message, object arg)
         {

@@ -1,5 +1,4 @@
 // Part of the stand-in of the Unity 4 engine: PlayerPrefs, a real in-memory key/value store saved to Host.PlayerPrefsFile.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -20,20 +19,16 @@ namespace UnityEngine
             object v;
             return store.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
         }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
         public static float GetFloat(string key, float defaultValue)
         {
             object v;
             return store.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
         }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue)
         {
             object v;
             return store.TryGetValue(key, out v) && v is string ? (string)v : defaultValue;
         }
-        public static bool HasKey(string key) { return store.ContainsKey(key); }
-        public static void DeleteKey(string key) { store.Remove(key); }
         public static void DeleteAll() { store.Clear(); }
 
         // Writes every key to Host.PlayerPrefsFile (when set): one line per key, "type<TAB>key<TAB>value", key and value escaped.
