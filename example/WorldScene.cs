@@ -8,7 +8,7 @@
 // (so it is reached straight ahead and the bus then backs into the zone), a cone
 // (ResetOnLevelStart) beside the way. Levels overlap in rows; only one is active at a time.
 // Traffic runs a ring of waypoints round the square +-100; the AutoDriving car runs along z 90.
-// A bus: body collider (layer 9) under "Colliders" (AutoDriving looks for that parent), wheel
+// A bus: body collider (layer 9, with BusDamage) under "Colliders" (AutoDriving looks for that parent), wheel
 // colliders "Pivot_FL", "Pivot_FR", "Pivot_RL", "Pivot_RR" (GoalZone: "Pivot" first, "_F" on the
 // front ones) 7 m apart. The GUI camera (orthographic, size 1, holds the InputParser) sits far
 // below the world (y -500) so its clicks never reach world colliders; it holds the HUD, pause
@@ -289,7 +289,7 @@ public static class WorldScene
 
 	// ---------------------------------------------------------------- buses
 
-	/// <summary>Bus i: vehicle parts, body collider on the player layer, four wheel colliders,
+	/// <summary>Bus i: vehicle parts, body collider on the player layer (takes the damage), four wheel colliders,
 	/// four wheel meshes, engine sounds.</summary>
 	static GameObject Bus(GameObject holder, int i, Material paint)
 	{
@@ -305,6 +305,7 @@ public static class WorldScene
 		GameObject body = SceneKit.Child(SceneKit.Child(bus, "Colliders"), "Body", 0, 2.2f, 0);
 		body.layer = PlayerLayer;
 		SceneKit.Box(body, 2.5f, 2.8f, 10f);
+		body.AddComponent<BusDamage>();
 
 		GameObject wheels = SceneKit.Child(bus, "Wheels");
 		car.WheelFL = Wheel(wheels, "Pivot_FL", -1.1f, 3.5f);

@@ -1,5 +1,5 @@
 // Rules the world jobs rest on: MainGame's stars, money and best time, GoalZone, ColliderUpdater,
-// TrafficCar, and the mended slips (Next lock, speed count, tilt and auto accelerate, trophy number).
+// TrafficCar, BusDamage, and the mended slips (Next lock, speed count, tilt and auto accelerate, trophy number).
 using System;
 using System.Linq;
 using Soomla.Store;
@@ -168,6 +168,21 @@ public class WorldRuleTests
 		Assert.True(PlayerData.GetTrophy(1));
 		Assert.Equal(2, AchievementTracker.Trophies);
 		Assert.True(WorldTests.Shows("text Number: 02"));
+		Play.NoExceptions();
+	}
+
+	[Fact]
+	public void BusDamage_HitCostsSpeedLessResistanceTrafficCarCountsACrash()
+	{
+		// Resistance bought twice: bus 0 takes (0.5 + 2 x 0.1) x 0.5 = 35 % off each hit.
+		WorldTests.EnterWorld(prefs: () => { PlayerData.AddResistanceUpgrade(0); PlayerData.AddResistanceUpgrade(0); });
+		WorldTests.Put(Play.Find<Traffic>().CarPrefabs[0], 42);
+		Play.Do("touch ThrottleArea 4.5");
+		float speed = Bus.rigidbody.velocity.magnitude;   // the top speed it hit at
+		Assert.Equal(100f - speed * 0.65f, MainGame.Instance.Health, 3);
+		Assert.Equal(1, MainGame.Instance.CarsCrashed);
+		WorldTests.Fail();
+		Assert.Equal(1, AchievementTracker.CarsCrashed);
 		Play.NoExceptions();
 	}
 }

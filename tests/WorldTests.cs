@@ -33,6 +33,16 @@ public class WorldTests
 	/// <summary>Level 0: throttle, brake, stop with the bus in the goal zone.</summary>
 	internal static void Park() { Play.Do("touch ThrottleArea 3", "touch BrakeArea 2.1", "wait 1"); }
 	internal static void Fail() { MainGame.Instance.Health = 0; Play.Do("wait 4"); }
+	/// <summary>A copy of a scene object (its scripts off) standing that far ahead of level 0's start.</summary>
+	internal static GameObject Put(GameObject original, float ahead)
+	{
+		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(original);
+		foreach (MonoBehaviour b in copy.GetComponents<MonoBehaviour>()) b.enabled = false;
+		copy.transform.position = WorldScene.LevelStart(0) + new Vector3(0, original.transform.position.y, ahead);
+		copy.SetActive(true);
+		return copy;
+	}
+	internal static GameObject Cone { get { return LevelSwitcher.Instance.Levels[0].transform.Find("Cone").gameObject; } }
 	internal static string[] EndLevelReasons() { return FlurryAndroid.Events.Where(e => e.Name == "EndLevel").Select(e => e.Parameters["level.num"] + ":" + e.Parameters["reason"]).ToArray(); }
 
 	[Fact]
@@ -152,8 +162,9 @@ public class WorldTests
 		foreach (RuntimePlatform p in new[] { Android, Win })
 		{
 			EnterWorld(p);
-			Play.Do("touch ThrottleArea 2");   // takes the first dollar
-			if (p == Android) MainGame.Instance.Health = 0;
+			if (p == Android) for (int k = 0; k < 12; k++) Put(Cone, 10 + 4 * k);   // a row of cones
+			Play.Do("touch ThrottleArea " + (p == Android ? 5 : 2));   // takes the first dollar
+			if (p == Android) Assert.Equal(0, MainGame.Instance.Health);
 			else MainGame.Instance.TimeLeft = 0.5f;
 			var screen = Play.Do("wait 4", "screen");
 			Assert.Contains("  text TitleText: " + LanguageTable.GetText("Endscreen.Title.Failed"), screen);

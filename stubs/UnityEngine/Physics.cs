@@ -123,6 +123,7 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
+        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public static class Physics
@@ -247,12 +248,13 @@ namespace UnityEngine
             }
             else
             {
-                Deliver(c.a, "OnCollision" + phase, MakeCollision(c.b));
-                Deliver(c.b, "OnCollision" + phase, MakeCollision(c.a));
+                Vector3 relative = Velocity(c.a) - Velocity(c.b);
+                Deliver(c.a, "OnCollision" + phase, new Collision { collider = c.b, relativeVelocity = relative });
+                Deliver(c.b, "OnCollision" + phase, new Collision { collider = c.a, relativeVelocity = -relative });
             }
         }
 
-        static Collision MakeCollision(Collider other) { return new Collision { collider = other }; }
+        static Vector3 Velocity(Collider c) { var rb = c.attachedRigidbody; return rb != null ? rb.velocity : Vector3.zero; }
 
         static void Deliver(Collider to, string message, object arg)
         {
