@@ -147,10 +147,10 @@ public class BitmapFont : MonoBehaviour
                     i += 8;
                     int index = Descriptor.IndexOf(" ", i);
                     string padding = Descriptor.Substring(i, index - i);
-                    // Padding in the descriptor is four comma-separated integers in the order
-                    // RectOffset's constructor takes them.
+                    // Padding in the descriptor is four comma-separated integers in the order up,
+                    // right, down, left; RectOffset's constructor takes left, right, top, bottom.
                     string[] paddings = padding.Split(char.Parse(","));
-                    Padding = new RectOffset(int.Parse(paddings[0]), int.Parse(paddings[1]), int.Parse(paddings[2]), int.Parse(paddings[3]));
+                    Padding = new RectOffset(int.Parse(paddings[3]), int.Parse(paddings[1]), int.Parse(paddings[0]), int.Parse(paddings[2]));
                     i = index;
                 }
                 // Spacing

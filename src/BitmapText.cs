@@ -179,6 +179,7 @@ public class BitmapText : MonoBehaviour
 					if (lastChar.Kernings != null && lastChar.Kernings.Count > ch)
 					{
 						off.x += lastChar.Kernings[ch] * mul * Kerning;
+						offs.x += lastChar.Kernings[ch] * mul * Kerning;
 					}
 				}
 				

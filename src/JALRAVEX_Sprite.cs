@@ -723,8 +723,8 @@ public class JALRAVEX_Sprite : MonoBehaviour
 					if (ClipY != 0)
 					{
 						float distance = topRight.y - bottomLeft.y;
-						trClipped.x += distance * ClipY;
-						tlClipped.x += distance * ClipY;
+						blClipped.y += distance * ClipY;
+						brClipped.y += distance * ClipY;
 					}
 
 					topRight = tlClipped;

@@ -139,6 +139,8 @@ public class MainGame : MonoBehaviour {
 	public void Reset() {
 		LevelLoader.Instance.PrepareAd();
 		CarsCrashed = 0;
+		Miles = 0;
+		Jumps = 0;
 		NewPauseMenu.Instance.Reset();
 		TrophyFound = false;
         System.Collections.Generic.List<int> indices = new System.Collections.Generic.List<int>();
@@ -236,8 +238,8 @@ public class MainGame : MonoBehaviour {
 				}
 				// Calculate speed from wheel
 				float v = ((frontLeft.rpm + frontRight.rpm)/2f/60f)*((frontLeft.radius + frontRight.radius)/2f*2*Mathf.PI);
-				// Miles from mph: speed in mph divided by 3600 s per hour, times frame time.
-				Miles += v * SpeedConversion[1] / 3600f * Time.deltaTime;
+				// Miles from mph: speed in mph divided by 3600 s per hour, times frame time, whichever way the bus moves.
+				Miles += Mathf.Abs(v) * SpeedConversion[1] / 3600f * Time.deltaTime;
 				if (v * SpeedConversion[1] > 40) {
 					HighspeedTimer0 += Time.deltaTime;
 					if (HighspeedTimer0 > 10)AchievementTracker.SetHighspeed(1);

@@ -712,6 +712,7 @@ public class NewMainMenu : MonoBehaviour {
         else if (CurrentScreen == 4)
         {
             Wheels.Hide();
+            UpgradeScreen.UpdateValues(Garage.CurrentCar);
             Camera.CurrentTarget = "Tuning";		
             CurrentScreen = 3;
             Buttons["Paint"].Hide(false);

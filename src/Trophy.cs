@@ -30,6 +30,8 @@ public class Trophy : MonoBehaviour {
 		if (already) {
 			renderer.material = alreadyMaterial;
 		}
+		// A trophy taken in an earlier run of this level stands again.
+		gameObject.SetActive(true);
 	}
 
 	// Use this for initialization

@@ -50,6 +50,7 @@ public class TrophyDisplay : MonoBehaviour {
 		
 		ShowInterpolator.To(1.0f, 0.5f);
 		shown = true;
+		time = 0;
 		
 		gameObject.SetActive(true);
 	}
@@ -61,8 +62,6 @@ public class TrophyDisplay : MonoBehaviour {
 		Sun.transform.localRotation = Quaternion.AngleAxis(rotation, new Vector3(0, 0, 1));
 		
 		if (shown) {
-			// The timer is never reset, so the popup stays up for the full two seconds only the
-			// first time it is shown.
 			time += Time.unscaledDeltaTime;
 			
 			if (time > 2.0f) {

@@ -70,7 +70,7 @@ public class MenuRuleTests
 	}
 
 	[Fact]
-	public void Tires_OnePurchaseCountsOneTire()
+	public void Tires_OnePurchaseCountsOneTire_BackToTuningRefreshesUpgrades()
 	{
 		MenuTests.Boot(Win, 1500);
 		Play.Do("wait 2", "click GarageButton", "wait 2", "click TuningButton", "wait 2", "click TiresButton", "wait 2",
@@ -79,6 +79,12 @@ public class MenuRuleTests
 		Assert.Equal(1, AchievementTracker.TiresBought);
 		Assert.Equal(1f, PlayerData.GetAchievementData("TiresBought"));
 		Assert.Equal(0, PlayerData.GetMedal("TiresBought")); // two would earn bronze
+		// Back on the tuning screen the engine upgrade (1.500$) is out of reach.
+		Play.Do("click BackButton", "wait 2");
+		Assert.True(MenuTests.Shows("button EngineUpgradeButton (no click)"));
+		Play.Do("click EngineUpgradeButton", "wait 0.3", "click AcceptButton", "wait 0.3");
+		Assert.Equal(300, PlayerData.GetMoney());
+		Assert.Equal(0, PlayerData.GetEngineUpgrades(0));
 		Play.NoExceptions();
 	}
 

@@ -1,4 +1,4 @@
-// Rules the parts of jobs 20 and 26-35 rest on: tween curves, font descriptors with kernings, medal
+// Rules the parts of jobs 20 and 26-35 rest on: tween curves, font padding and kernings, sprite clips, medal
 // tiers and rewards, tracker thresholds and rebuild, the ad break, the Jumps banner texts.
 using System;
 using System.Linq;
@@ -31,7 +31,7 @@ public class PartsRuleTests
 	}
 
 	[Fact]
-	public void BitmapFont_ParsesDescriptorWithKernings_TextAppliesThem()
+	public void BitmapFont_ParsesDescriptorPaddingBySideAndKernings_TextKernsThePen()
 	{
 		PartsTests.Bare();
 		BitmapFont font = PartsTests.Obj("Font").AddComponent<BitmapFont>();
@@ -46,7 +46,8 @@ public class PartsRuleTests
 			"kerning first=65 second=86 amount=-3", "");
 		font.ParseDescriptor();
 		Assert.Equal("Test|20|True|False|24|18|test.png", string.Join("|", font.Name, font.Size, font.Bold, font.Italic, font.LineHeight, font.Base, font.TextureName));
-		Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { font.Padding.left, font.Padding.right, font.Padding.top, font.Padding.bottom });
+		// padding=up,right,down,left
+		Assert.Equal(new[] { 4, 2, 1, 3 }, new[] { font.Padding.left, font.Padding.right, font.Padding.top, font.Padding.bottom });
 		Assert.Equal(new Vector2(128, 64), font.TextureSize);
 		BitmapFontCharacter a = font.Characters[65];
 		Assert.Equal(new[] { new Vector2(10, 20), new Vector2(12, 14), new Vector2(1, 2) }, new[] { a.Position, a.Size, a.Offset });
@@ -59,11 +60,26 @@ public class PartsRuleTests
 		font.Material = SceneKit.NewMaterial("Font");
 		BitmapText text = SceneKit.AddQuiet<BitmapText>(PartsTests.Obj("Text"), t => { t.Font = font; t.CharHeight = 20; t.horizontalAlignment = 2; t.Text = "VA"; });
 		Host.Frame();
-		Assert.Equal(27f, text.GetWidth());   // no pair V-A: (12 + 1) + (13 + 1)
-		text.Text = "AV";
+		Assert.Equal(33f, text.GetWidth());   // no pair V-A: (12 + 4) + (13 + 4)
+		text.Text = "AVA";
 		Host.Frame();
 		Vector3[] v = text.GetComponent<MeshFilter>().sharedMesh.vertices;
-		Assert.Equal(new[] { 1f, 11f }, new[] { v[0].x, v[4].x });   // V at 14, kerned by -3
+		// V at 17, kerned by -3; the last A follows it: 14 + 16 + its offset 1.
+		Assert.Equal(new[] { 1f, 14f, 31f }, new[] { v[0].x, v[4].x, v[8].x });
+		Play.NoExceptions();
+	}
+
+	[Fact]
+	public void Sprite_ClipYRaisesTheBottomEdge()
+	{
+		PartsTests.Bare();
+		JALRAVEX_Sprite b = SceneKit.Sprite(null, "B", "Level02.png", 0, 0, 0, 2, 1);
+		b.HorizontalAlignment = 0;
+		b.VerticalAlignment = 0;
+		b.ClipY = 0.25f;
+		Host.Frame();
+		Vector3[] q = PartsTests.Quad(b);   // top left, top right, bottom left, bottom right
+		Assert.Equal(new[] { 0f, 1f, 2f, 1f, 0f, 0.25f, 2f, 0.25f }, q.SelectMany(p => new[] { p.x, p.y }).ToArray());
 		Play.NoExceptions();
 	}
 

@@ -30,7 +30,7 @@ public class PartsTests
 		Assert.True((expected - actual).magnitude < 1e-3f, expected + " expected, was " + actual);
 	}
 
-	static Vector3[] Quad(Component c)
+	internal static Vector3[] Quad(Component c)
 	{
 		return c.GetComponent<MeshFilter>().sharedMesh.vertices;
 	}

@@ -1,5 +1,6 @@
 // Rules the world jobs rest on: MainGame's stars, money and best time, GoalZone, ColliderUpdater,
-// TrafficCar, BusDamage, and the mended slips (Next lock, speed count, tilt and auto accelerate, trophy number).
+// TrafficCar, BusDamage, and the mended slips (Next lock, speed count, miles and jumps once, tilt and
+// auto accelerate, trophy number, trophy shown again and its popup).
 using System;
 using System.Linq;
 using Soomla.Store;
@@ -139,6 +140,47 @@ public class WorldRuleTests
 		Play.Do("wait 0.2");
 		fast();
 		Assert.Equal(2, AchievementTracker.Speed);
+		Play.NoExceptions();
+	}
+
+	[Fact]
+	public void MainGame_MilesEitherWayAndJumpsCountOnceAcrossRestart()
+	{
+		WorldTests.EnterWorld();
+		Bus.position += Vector3.up * 3;   // airborne for 0.5 s: one jump
+		Play.Do("wait 0.5");
+		Bus.position -= Vector3.up * 3;
+		Play.Do("touch ThrottleArea 1.5", "touch BrakeArea 1.2");
+		float turn = WorldTests.Ahead;
+		Play.Do("touch BrakeArea 3");   // stops, then backs up
+		float path = 2 * turn - WorldTests.Ahead;
+		WorldTests.Fail();
+		Assert.InRange(AchievementTracker.MilesDriven * 1609.34f, path * 0.95f, path * 1.05f);
+		Play.Do("click EndScreen/RestartButton", "wait 6");
+		WorldTests.Fail();   // nothing driven, no jump
+		Assert.InRange(AchievementTracker.MilesDriven * 1609.34f, path * 0.95f, path * 1.05f);
+		Assert.Equal(1, AchievementTracker.Jumps);
+		Play.NoExceptions();
+	}
+
+	[Fact]
+	public void Trophy_TakenStandsAgainAfterRestart_EachPopupStaysTwoSeconds()
+	{
+		WorldTests.EnterWorld(choice: new[] { "click OptionsAutoAccelerate" });
+		Trophy trophy = LevelSwitcher.Instance.Levels[0].GetComponent<LevelComponent>().trophy;
+		GameObject popup = TrophyDisplay.Instance.gameObject;
+		for (int run = 0; run < 2; run++)
+		{
+			for (int f = 0; f < 600 && !popup.activeSelf; f++) Host.Frame();
+			Assert.False(trophy.gameObject.activeSelf);   // taken
+			Play.Do("wait 1.5");
+			Assert.True(popup.activeSelf);
+			Assert.InRange(popup.transform.localPosition.y, -0.5f, -0.43f);   // slid in to -0.43
+			WorldTests.Fail();
+			Play.Do("click EndScreen/RestartButton", "wait 2.5");
+			Assert.True(trophy.gameObject.activeSelf);
+			Assert.Same(trophy.alreadyMaterial, trophy.renderer.sharedMaterial);
+		}
 		Play.NoExceptions();
 	}
 
