@@ -28,9 +28,11 @@ public class MenuTests
 	{
 		foreach (RuntimePlatform p in new[] { Win, Android })
 		{
+			// An earlier run's money and stars, read back from the PlayerPrefs file at this launch.
 			Boot(p, 1234567);
 			PlayerPrefs.SetInt("Stars0", 3);
 			PlayerPrefs.SetInt("Stars1", 2);
+			Play.Relaunch(p);
 			Assert.DoesNotContain("  button StartButton", Play.Do("wait 0.5", "screen"));
 			var screen = Play.Do("wait 1.5", "screen");
 			foreach (string b in new[] { "Start", "Garage", "Trophy", "Settings", "Exit" }) Assert.Contains("  button " + b + "Button", screen);

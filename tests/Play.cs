@@ -65,6 +65,20 @@ public static class Play
 		Commands.Boot(platform, language);
 	}
 
+	/// <summary>Quits and launches again as the start does: the PlayerPrefs written to their file,
+	/// the process state fresh, the file read back, the menu scene loaded.</summary>
+	public static void Relaunch(RuntimePlatform platform)
+	{
+		Host.PlayerPrefsFile = System.IO.Path.GetTempFileName();
+		PlayerPrefs.Save();
+		RestoreStatics();
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Load(Host.PlayerPrefsFile);
+		System.IO.File.Delete(Host.PlayerPrefsFile);
+		Host.PlayerPrefsFile = null;
+		Commands.Boot(platform);
+	}
+
 	/// <summary>Runs command lines as typed at the start; returns what they printed.</summary>
 	public static List<string> Do(params string[] lines)
 	{

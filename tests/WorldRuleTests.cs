@@ -190,6 +190,7 @@ public class WorldRuleTests
 		// Tilt angle setting 1: full lock at 10 + 30 x 1 = 40 degrees.
 		WorldTests.EnterWorld(prefs: () => PlayerData.SetInputTilt(1), choice: new[] { "click SteeringTilt", "click OptionsAutoAccelerate" });
 		CarControl car = Bus.GetComponent<CarControl>();
+		Assert.Equal(0f, car.steerInput, 4);   // the device at rest, upright: straight on
 		Play.Do("tilt 20", "wait 0.1");
 		Assert.Equal(0.5f, car.steerInput, 2);
 		Play.Do("tilt -60", "wait 0.1");

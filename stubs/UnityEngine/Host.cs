@@ -73,7 +73,7 @@ namespace UnityEngine
             MousePosition = Vector3.zero;
             Touches.Clear(); Axes.Clear();
             Buttons.Clear();
-            Acceleration = Vector3.zero;
+            Acceleration = new Vector3(-1f, 0f, 0f);   // the device at rest, upright in landscape left
             FrameTime = 1f / 30f;
             ScreenWidth = 1280; ScreenHeight = 720;
             Platform = RuntimePlatform.Android;

@@ -1,19 +1,18 @@
 // Stand-in for the Soomla Unity3d store plugin (namespace Soomla.Store): StoreInventory. A plain
-// stand-in: balances by item id, kept in memory, changed by GiveItem/TakeItem, which raise
-// OnCurrencyBalanceChanged. BuyItem of an app store item only asks the store, which never pays.
-using System.Collections.Generic;
+// stand-in: balances by item id, kept on the device (PlayerPrefs, under the stand-in's own keys, saved
+// at each change), changed by GiveItem/TakeItem, which raise OnCurrencyBalanceChanged. BuyItem of an
+// app store item only asks the store, which never pays.
 using UnityEngine;
 
 namespace Soomla.Store
 {
 	public static class StoreInventory
 	{
-		static readonly Dictionary<string, int> balances = new Dictionary<string, int>();
+		const string BalanceKey = "Soomla.Balance.";
 
 		public static int GetItemBalance(string itemId)
 		{
-			int balance;
-			return balances.TryGetValue(itemId, out balance) ? balance : 0;
+			return PlayerPrefs.GetInt(BalanceKey + itemId, 0);
 		}
 
 		/// <summary>Gives amount of the item; a currency pack gives its currency.</summary>
@@ -50,14 +49,15 @@ namespace Soomla.Store
 				Debug.LogWarning("Soomla: BuyItem of unknown item " + itemId);
 		}
 
-		/// <summary>Balances are local already; nothing to read back.</summary>
+		/// <summary>Balances are on the device already; nothing to read back.</summary>
 		public static void RefreshLocalInventory() { }
 
 
 		static void ChangeBalance(string itemId, VirtualItem item, int amount)
 		{
 			int balance = Mathf.Max(0, GetItemBalance(itemId) + amount);
-			balances[itemId] = balance;
+			PlayerPrefs.SetInt(BalanceKey + itemId, balance);
+			PlayerPrefs.Save();
 			// Registered currencies raise the event; so does an id the store was never told about
 			// (the game gives "currency_cash" also when the store was not initialised).
 			if (item != null && !(item is VirtualCurrency)) return;
