@@ -38,7 +38,6 @@ public static class Program
 
 		Commands.Print = Console.WriteLine;
 		Commands.Boot(platform, language);
-		Host.PlayerPrefsFile = Path.Combine(Directory.GetCurrentDirectory(), PlayerPrefsFileName);
 
 		string line;
 		while (!Commands.Finished && (line = Console.ReadLine()) != null)

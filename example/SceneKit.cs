@@ -340,18 +340,6 @@ public static class SceneKit
 		return c;
 	}
 
-	/// <summary>A perspective camera.</summary>
-	public static Camera Camera3D(Component parent, string name, float x = 0, float y = 0, float z = 0, float fov = 60f)
-	{
-		GameObject go = Child(parent, name, x, y, z);
-		Camera c = go.AddComponent<Camera>();
-		c.orthographic = false;
-		c.fieldOfView = fov;
-		c.nearClipPlane = 0.1f;
-		c.farClipPlane = 1000f;
-		return c;
-	}
-
 	/// <summary>A named sound (its name is what the host prints when it plays).</summary>
 	public static AudioClip Clip(string name)
 	{

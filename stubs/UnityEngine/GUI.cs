@@ -19,40 +19,26 @@ namespace UnityEngine
     public class GUIStyleState
     {
         public Color textColor = new Color(0f, 0f, 0f, 1f);
-        public Texture2D background;
     }
 
     public class GUIStyle
     {
-        public string name = "";
         public int fontSize;
         public FontStyle fontStyle;
         public TextAnchor alignment;
-        public bool wordWrap;
-        public bool richText = true;
-        public bool stretchWidth = true;
-        public bool stretchHeight;
-        public float fixedWidth, fixedHeight;
         public GUIStyleState normal = new GUIStyleState();
-        public GUIStyleState hover = new GUIStyleState();
-        public GUIStyleState active = new GUIStyleState();
-        public GUIStyleState focused = new GUIStyleState();
 
         public GUIStyle() { }
         public GUIStyle(GUIStyle other)
         {
-            if (other == null) return;
-            name = other.name; fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
-            wordWrap = other.wordWrap; richText = other.richText; stretchWidth = other.stretchWidth; stretchHeight = other.stretchHeight;
-            fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-            normal = Copy(other.normal); hover = Copy(other.hover); active = Copy(other.active); focused = Copy(other.focused);
+            fontSize = other.fontSize; fontStyle = other.fontStyle; alignment = other.alignment;
+            normal = new GUIStyleState { textColor = other.normal.textColor };
         }
-        static GUIStyleState Copy(GUIStyleState s) { return new GUIStyleState { textColor = s.textColor, background = s.background }; }
     }
 
     public class GUISkin : ScriptableObject
     {
-        public GUIStyle label = new GUIStyle { name = "label", wordWrap = true };
+        public GUIStyle label = new GUIStyle();
     }
 }
 

@@ -1,10 +1,9 @@
 // Part of the stand-in of the Unity 4 engine: Transform with a real hierarchy.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentRef;
         internal List<Transform> children = new List<Transform>();
@@ -54,7 +53,6 @@ namespace UnityEngine
         }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
         public bool IsChildOf(Transform p)
         {
             for (var t = this; t != null; t = t.parentRef) if ((object)t == (object)p) return true;

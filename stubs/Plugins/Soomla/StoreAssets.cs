@@ -1,7 +1,6 @@
 // Stand-in for the Soomla Unity3d store plugin (namespace Soomla.Store): the store asset types
 // (IStoreAssets, virtual items, purchase types, MarketItem). A plain stand-in: it holds what the
 // game's IAP class declares; nothing here talks to an app store.
-using System.Collections.Generic;
 
 namespace Soomla.Store
 {
@@ -94,7 +93,5 @@ namespace Soomla.Store
 
 	public class VirtualCategory
 	{
-		public string Name;
-		public List<string> GoodItemIds = new List<string>();
 	}
 }
