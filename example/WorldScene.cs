@@ -6,7 +6,7 @@
 // forward into it stops with its rear wheels in the zone's rear part (GoalZone.IsInside). Three
 // dollars lie on the way (8, 14, 20 m), the trophy 16 m past the goal inside a ShowReverse trigger
 // (so it is reached straight ahead and the bus then backs into the zone), a cone
-// (ResetOnLevelStart) beside the way. Levels overlap in rows; only one is active at a time.
+// (ResetOnLevelStart, Softness) beside the way. Levels overlap in rows; only one is active at a time.
 // Traffic runs a ring of waypoints round the square +-100; the AutoDriving car runs along z 90.
 // A bus: body collider (layer 9, with BusDamage) under "Colliders" (AutoDriving looks for that parent), wheel
 // colliders "Pivot_FL", "Pivot_FR", "Pivot_RL", "Pivot_RR" (GoalZone: "Pivot" first, "_F" on the
@@ -366,6 +366,7 @@ public static class WorldScene
 		reverse.AddComponent<ShowReverse>();
 		MeshRenderer cone = SceneKit.Solid(go.transform, "Cone", 5, 0.6f, d / 2, 0.5f, 0.5f, 0.5f);
 		cone.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		cone.gameObject.AddComponent<Softness>().DamageReduction = 0.5f;   // a cone is soft
 		level.Reset = new ResetOnLevelStart[] { cone.gameObject.AddComponent<ResetOnLevelStart>() };
 		return go;
 	}

@@ -375,7 +375,7 @@ public class AchievementTracker : MonoBehaviour
         {
 			Medal.AddMedal("MoneyFound", 3);
 		}
-		else if(MoneyFound >= 2500)
+		else if(MoneyFound >= 2000)
         {
             Medal.AddMedal("MoneyFound", 2);
         }

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// On the bus's body collider. Each collision's start lowers MainGame's Health by the impact speed
-/// in m/s, less the share the Resistance upgrade takes off (MainGame.DamageReduction); hitting a
-/// traffic car or the AutoDriving car also counts a crashed car.
+/// in m/s, less the share the Resistance upgrade takes off (MainGame.DamageReduction) and the share
+/// a soft hit object takes off (its Softness); hitting a traffic car or the AutoDriving car also
+/// counts a crashed car.
 /// </summary>
 public class BusDamage : MonoBehaviour {
 
@@ -12,12 +13,13 @@ public class BusDamage : MonoBehaviour {
 
 	void OnCollisionEnter (Collision c) {
 		if (c.collider.gameObject.layer == GroundLayer) return;
-		MainGame.Instance.Health -= c.relativeVelocity.magnitude * (1f - MainGame.DamageReduction);
+		Softness soft = null;
+		bool car = false;
 		for (Transform t = c.collider.transform; t != null; t = t.parent) {
-			if (t.GetComponent<TrafficCar>() != null || t.GetComponent<AutoDriving>() != null) {
-				MainGame.Instance.CarsCrashed++;
-				break;
-			}
+			if (soft == null) soft = t.GetComponent<Softness>();
+			car |= t.GetComponent<TrafficCar>() != null || t.GetComponent<AutoDriving>() != null;
 		}
+		MainGame.Instance.Health -= c.relativeVelocity.magnitude * (1f - MainGame.DamageReduction) * (soft != null ? 1f - soft.DamageReduction : 1f);
+		if (car) MainGame.Instance.CarsCrashed++;
 	}
 }

@@ -204,7 +204,7 @@ public class LanguageTable : MonoBehaviour {
 			    { "Achievement.Fast.GoldDescription", "Parke in 40% der verfügbaren Zeit" },
 			    { "Achievement.Highspeed.Title", "Hochgeschwindigkeit" },
 			    { "Achievement.Highspeed.BronzeDescription", "Fahre 65kmh für 10 Sekunden" },
-			    { "Achievement.Highspeed.SilverDescription", "Fahre 80mph für 10 Sekunden" },
+			    { "Achievement.Highspeed.SilverDescription", "Fahre 80kmh für 10 Sekunden" },
 			    { "Achievement.Highspeed.GoldDescription", "Fahre 95kmh für 10 Sekunden" },
 			    { "Achievement.MilesDriven.Title", "Professioneller Fahrer" },
 			    { "Achievement.MilesDriven.BronzeDescription", "Fahre 10 Kilometer" },

@@ -109,12 +109,14 @@ public class PartsRuleTests
 		PartsTests.Bare();
 		AchievementTracker.Jumps = 9;
 		AchievementTracker.Time = 60 * 30 - 0.1f;
+		AchievementTracker.MoneyFound = 1999;
 		AchievementTracker.CheckAchievements();
-		Assert.Equal(new[] { 0, 0 }, new[] { PlayerData.GetMedal("Jumps"), PlayerData.GetMedal("Time") });
+		Assert.Equal(new[] { 0, 0, 1 }, new[] { PlayerData.GetMedal("Jumps"), PlayerData.GetMedal("Time"), PlayerData.GetMedal("MoneyFound") });
 		AchievementTracker.Jumps = 10;
 		AchievementTracker.Time = 60 * 30;
+		AchievementTracker.MoneyFound = 2000;   // silver, as its text "2.000$" says
 		AchievementTracker.CheckAchievements();
-		Assert.Equal(new[] { 1, 1 }, new[] { PlayerData.GetMedal("Jumps"), PlayerData.GetMedal("Time") });
+		Assert.Equal(new[] { 1, 1, 2 }, new[] { PlayerData.GetMedal("Jumps"), PlayerData.GetMedal("Time"), PlayerData.GetMedal("MoneyFound") });
 		AchievementTracker.Jumps = 24;
 		AchievementTracker.CheckAchievements();
 		Assert.Equal(1, PlayerData.GetMedal("Jumps"));

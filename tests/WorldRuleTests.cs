@@ -215,14 +215,18 @@ public class WorldRuleTests
 	}
 
 	[Fact]
-	public void BusDamage_HitCostsSpeedLessResistanceTrafficCarCountsACrash()
+	public void BusDamage_HitCostsSpeedLessResistanceAndSoftnessTrafficCarCountsACrash()
 	{
-		// Resistance bought twice: bus 0 takes (0.5 + 2 x 0.1) x 0.5 = 35 % off each hit.
+		// Resistance bought twice: bus 0 takes (0.5 + 2 x 0.1) x 0.5 = 35 % off each hit; the cone's Softness takes half the rest.
 		WorldTests.EnterWorld(prefs: () => { PlayerData.AddResistanceUpgrade(0); PlayerData.AddResistanceUpgrade(0); });
 		WorldTests.Put(Play.Find<Traffic>().CarPrefabs[0], 42);
+		WorldTests.Put(WorldTests.Cone, 54);
 		Play.Do("touch ThrottleArea 4.5");
 		float speed = Bus.rigidbody.velocity.magnitude;   // the top speed it hit at
 		Assert.Equal(100f - speed * 0.65f, MainGame.Instance.Health, 3);
+		Play.Do("touch ThrottleArea 1");
+		Assert.Equal(speed, Bus.rigidbody.velocity.magnitude, 3);
+		Assert.Equal(100f - speed * 0.65f - speed * 0.65f * 0.5f, MainGame.Instance.Health, 3);
 		Assert.Equal(1, MainGame.Instance.CarsCrashed);
 		WorldTests.Fail();
 		Assert.Equal(1, AchievementTracker.CarsCrashed);

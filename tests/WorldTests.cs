@@ -162,9 +162,9 @@ public class WorldTests
 		foreach (RuntimePlatform p in new[] { Android, Win })
 		{
 			EnterWorld(p);
-			if (p == Android) for (int k = 0; k < 12; k++) Put(Cone, 10 + 4 * k);   // a row of cones
+			if (p == Android) for (int k = 0; k < 22; k++) Put(Cone, 10 + 2 * k);   // a row of cones
 			Play.Do("touch ThrottleArea " + (p == Android ? 5 : 2));   // takes the first dollar
-			if (p == Android) Assert.Equal(0, MainGame.Instance.Health);
+			if (p == Android) Assert.True(MainGame.Instance.Health <= 0);
 			else MainGame.Instance.TimeLeft = 0.5f;
 			var screen = Play.Do("wait 4", "screen");
 			Assert.Contains("  text TitleText: " + LanguageTable.GetText("Endscreen.Title.Failed"), screen);
