@@ -286,9 +286,9 @@ public class AchievementTracker : MonoBehaviour
             Medal.AddMedal("CarCrash", 1);
         }
         
-        // 18 * 3 is the list length times three tiers, i.e. every medal in AllAchievements at its
-        // top tier, including this one.
-        if(Achievements >= 18 * 3)
+        // 17 * 3 + 2 is every other medal in AllAchievements at its top tier plus this one at
+        // silver, as it stands before its own gold.
+        if(Achievements >= 17 * 3 + 2)
         {
 			Medal.AddMedal("Achievements", 3);
 		}

@@ -21,12 +21,11 @@ public class Advertisment {
 	//Show the add (if there is cached content and add break is not hit)
 	public static void ShowAd ()
 	{
-		// Within AdBreak (60 s) of the last attempt, no ad is shown and OnComplete fires straight
+		// Within AdBreak (60 s) of the last shown ad, no ad is shown and OnComplete fires straight
 		// away. LastAdvertisment starts at 0, so the first call inside the first minute after
 		// launch is skipped.
 		if(LastAdvertisment < (Time.realtimeSinceStartup - AdBreak))
 		{
-			LastAdvertisment = Time.realtimeSinceStartup;
 			
 			// Off mobile there is no AdMob, so the callback fires at once to keep the flow moving.
 			if(Application.platform != RuntimePlatform.Android && 
@@ -37,6 +36,7 @@ public class Advertisment {
 			}
 			if(AdCached == true)
 			{
+				LastAdvertisment = Time.realtimeSinceStartup;
 				AdMob.displayInterstital();
 				AdCached = false;
 				

@@ -13,7 +13,7 @@ public class AutoDriving : MonoBehaviour
     void Start()
     {
         // Holds at most four wheel transforms; with fewer than four children named "Wheel", the
-        // remaining slots stay null.
+        // array is cut to the wheels found.
         Wheels = new Transform[4];
         int amount = 0;
         for(int i = 0;i<transform.childCount;i++){
@@ -24,6 +24,7 @@ public class AutoDriving : MonoBehaviour
                 if(amount == 4){break;}
             }
         }
+        System.Array.Resize(ref Wheels, amount);
         // A positive WaitTime starts the car further along its path (WaitTime * Speed units)
         // instead of delaying it, and is then zeroed so Update never waits.
         DistanceTravelled += WaitTime * Speed;

@@ -222,9 +222,10 @@ public class BitmapFont : MonoBehaviour
                 {
                     i += 5;
                     BitmapFontCharacter chara = ScriptableObject.CreateInstance<BitmapFontCharacter>();
-                    // Each char and kerning line must end in "\r"; a file with only "\n" line
-                    // endings makes IndexOf return -1 and Substring throw.
-                    int index = Descriptor.IndexOf("\r", i);
+                    // Each char and kerning line runs to its "\n" (a "\r" before it is read as
+                    // space) or to the end of the descriptor.
+                    int index = Descriptor.IndexOf("\n", i);
+                    if (index < 0) index = Descriptor.Length;
                     chara.ParseCharacter(Descriptor.Substring(i, index - i));
                     // Characters is indexed by character code, so the list is padded with null up
                     // to the ID; e.g. ID 65 makes at least 66 entries.
@@ -247,7 +248,8 @@ public class BitmapFont : MonoBehaviour
                 if (Descriptor.Substring(i, 8) == "kerning ")
                 {
                     i += 8;
-                    int index = Descriptor.IndexOf("\r", i);
+                    int index = Descriptor.IndexOf("\n", i);
+                    if (index < 0) index = Descriptor.Length;
                     string data = Descriptor.Substring(i, index - i);
                     int firstI = data.IndexOf("first=");
                     int secondI = data.IndexOf("second=");

@@ -48,8 +48,9 @@ public class BitmapText : MonoBehaviour
 		{
 			meshFilter = gameObject.AddComponent<MeshFilter>();
 		}
-		// The mesh is cleared so RegenerateMesh takes one from the pool or makes a new one.
-		meshFilter.sharedMesh = null;
+		// Any other mesh is cleared, so RegenerateMesh reuses the one this text built or takes one
+		// from the pool or makes a new one.
+		meshFilter.sharedMesh = UsedMesh;
 	}
 	void OnEnable()
 	{
@@ -66,8 +67,9 @@ public class BitmapText : MonoBehaviour
 			{
 				meshFilter = gameObject.AddComponent<MeshFilter>();
 			}
-			meshFilter.sharedMesh = null;
-			RegenerateMesh();
+			meshFilter.sharedMesh = UsedMesh;
+			if (Font != null && Text != null)
+				RegenerateMesh();
 		}
 			
 	}

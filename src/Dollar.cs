@@ -36,7 +36,7 @@ public class Dollar : MonoBehaviour {
 	void Update ()
 	{
 		// The raycast runs only when the object has moved, so it does not fire every editor frame.
-		if(!Application.isPlaying && transform.position != LastPos)
+		if(FixToGround && !Application.isPlaying && transform.position != LastPos)
 		{	
 			RaycastHit Hit = new RaycastHit();
 			

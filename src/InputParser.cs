@@ -99,6 +99,8 @@ public class InputParser : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
            
+            // Each press forgets the last pressed button, so a press elsewhere clicks nothing.
+            CurrentMouseDown = null;
 
             RaycastHit hitMain = new RaycastHit();
             if (Physics.Raycast(this.camera.ScreenPointToRay(Input.mousePosition), out hitMain))

@@ -39,12 +39,12 @@ public class JALRAVEX_TextureAtlas : MonoBehaviour
     {
       if (Materials[TexNum] == null)
         Materials[TexNum] = new MaterialDictionary();
+      if (TexName == string.Empty)
+        TexName = "_MainTex";
       // A cached material destroyed by Unity compares equal to null, so it is recreated.
       if (!Materials[TexNum].ContainsKey(Name) || Materials[TexNum][Name] == null)
       {
         Material m = new Material(JALRAVEX_ShaderDictionary.GetShader(Name));
-        if (TexName == string.Empty)
-          TexName = "_MainTex";
         m.SetTexture(TexName, TextureImages[TexNum]);
         if (Materials[TexNum].ContainsKey(Name))
           Materials[TexNum][Name] = m;

@@ -114,7 +114,7 @@ public class LevelLoader : MonoBehaviour {
 				Soomla.Store.SoomlaStore.StartIabServiceInBg();
 			}
 			AdShown = false;
-			NeedAd = true;
+			NeedAd = showAdvertisment;
 			IsLoading = true;
 			if (CurrentLoader != null) return;
 			CurrentLoader = Application.LoadLevelAsync(1);

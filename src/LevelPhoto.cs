@@ -213,7 +213,7 @@ public class LevelPhoto : MonoBehaviour {
 		Selected = false;
 		
 		
-		collider.enabled = true;
+		collider.enabled = false;
 		
 		MoveInterpolator.transition = Transition.QUAD_EASEIN;
 		MoveInterpolator.value = 0;

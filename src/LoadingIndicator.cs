@@ -9,6 +9,10 @@ public class LoadingIndicator : MonoBehaviour {
 	/// Static, so all spinners share one angle and stay in step.
 	/// </summary>
 	public static float Rotation = 0;
+	/// <summary>
+	/// The frame that last turned the shared angle, so several spinners turn it once a frame.
+	/// </summary>
+	protected static int LastFrame = -1;
 	// Use this for initialization
 	void Start () {
 	
@@ -22,7 +26,9 @@ public class LoadingIndicator : MonoBehaviour {
 			return;
 		
 		// 120 degrees per second, clockwise because the angle is negated.
-		Rotation += Time.unscaledDeltaTime * 120f;
+		if(LastFrame != Time.frameCount)
+			Rotation += Time.unscaledDeltaTime * 120f;
+		LastFrame = Time.frameCount;
 		transform.localRotation = Quaternion.AngleAxis(-Rotation, new Vector3(0, 0, 1));
 	}
 }

@@ -93,14 +93,14 @@ public class MenuCamera : MonoBehaviour
             {
                 if (OnTargetReached != null)
                 {
-                    OnTargetReached(CurrentTarget);
+                    OnTargetReached(LastTarget);
                 }
                 Phase = 1f;
             }
             var phase = Transition.QUAD_EASEOUT.GetValue(Phase);
-            var position = Positions[CurrentTarget].Pos;
-            var targetPosition = Positions[CurrentTarget].TargetPos;
-            if (CurrentTarget == "Wheels")
+            var position = Positions[LastTarget].Pos;
+            var targetPosition = Positions[LastTarget].TargetPos;
+            if (LastTarget == "Wheels")
             {
                 var targetPosition2 = Positions["WheelsEnd"].Pos - Positions["Wheels"].Pos;
                 var targetPosition3 =  Positions["WheelsEnd"].TargetPos  - Positions["Wheels"].TargetPos;

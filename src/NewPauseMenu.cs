@@ -104,10 +104,10 @@ public class NewPauseMenu : MonoBehaviour {
 		}
 		if(DollarPhase<=1){
 			DollarAmount=0;
+			DollarPhase = 5f;
 		}
 		DollarAmount+=50;
 		DollarText.Text = "+"+AddPoints(DollarAmount)+"$";
-		DollarPhase = 5f;
 	}
 	
 	/// <summary>
@@ -368,7 +368,7 @@ public class NewPauseMenu : MonoBehaviour {
 		
 		// Music fades out at double speed while a level loads and fades back in otherwise. The
 		// volume follows MusicPhase times the music setting.
-		if(LevelLoader.IsLoading&&MusicPhase>1){
+		if(LevelLoader.IsLoading&&MusicPhase>0){
 				MusicPhase-=Time.unscaledDeltaTime*2;
 				if(MusicPhase<0){
 					MusicPhase = 0;

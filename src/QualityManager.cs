@@ -59,7 +59,7 @@ public class QualityManager : MonoBehaviour
     protected bool init=true;
     public Tracking.PerformanceData GetOverallPerformanceData()
     {
-        return new Tracking.PerformanceData(){ average= allAverage / allAverageCount };
+        return new Tracking.PerformanceData(){ average= allAverageCount == 0 ? 0 : allAverage / allAverageCount };
     }
     public Tracking.PerformanceData GetPerformanceData()
     {

@@ -68,6 +68,13 @@ public class MenuTests
 		Play.Do("click BackButton", "wait 1");
 		Assert.Null(sel.SelectedLevel);
 		Assert.False(Shows("button PlayButton"));
+		// A press on empty space released over Back clicks nothing.
+		Host.MousePosition = Vector3.zero;
+		Host.MouseButtons[0] = true;
+		Host.Frame();
+		Host.MousePosition = SceneKit.InputCamera().WorldToScreenPoint(SceneKit.CentreOf(SceneKit.Find("BackButton")));
+		Host.MouseButtons[0] = false;
+		Play.Do("wait 1");
 		for (int i = 0; i < 4; i++) Play.Do("click ArrowRight", "wait 0.7");
 		Assert.Equal(4, sel.Page);
 		Assert.False(Shows("button ArrowRight"));

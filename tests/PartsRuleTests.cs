@@ -55,6 +55,10 @@ public class PartsRuleTests
 		Assert.Null(font.Characters[66]);
 		Assert.Equal(-3, a.Kernings[86]);
 		Assert.Null(font.Characters[86].Kernings);
+		// "\n" line ends, and a last line with none, read the same.
+		font.Descriptor = font.Descriptor.Replace("\r\n", "\n").TrimEnd('\n');
+		font.ParseDescriptor();
+		Assert.Equal(new[] { 13, 12, -3 }, new[] { font.Characters[65].XAdvance, font.Characters[86].XAdvance, font.Characters[65].Kernings[86] });
 
 		// Height 20 at size 20: one unit a pixel; each glyph advances xadvance + left padding.
 		font.Material = SceneKit.NewMaterial("Font");
@@ -140,7 +144,7 @@ public class PartsRuleTests
 	}
 
 	[Fact]
-	public void Advertisment_NoAdInFirstMinuteOrWithin60sOfLast_ControlAlwaysHandedBack()
+	public void Advertisment_NoAdInFirstMinuteOrWithin60sOfLast_ControlAlwaysHandedBack_LateAdShownOnArrival()
 	{
 		PartsTests.Bare();
 		Func<string> show = () => { Advertisment.GUITEXT = string.Empty; Advertisment.ShowAd(); return AdMob.InterstitialsDisplayed + " " + Advertisment.GUITEXT; };
@@ -154,6 +158,11 @@ public class PartsRuleTests
 		Host.Run(11);
 		Assert.Equal("2 AdSHOWN", show());
 		Assert.Equal(2, AdMob.InterstitialRequests);
+		Host.Run(61);
+		Assert.Equal("2 ", show());   // no ad has arrived: control waits for it
+		Host.Run(5);
+		((Action)typeof(AdMob).GetField("interstitialReceivedAdEvent", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null))();
+		Assert.Equal("3 AdSHOWN", AdMob.InterstitialsDisplayed + " " + Advertisment.GUITEXT);
 	}
 
 	[Fact]

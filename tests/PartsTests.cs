@@ -211,6 +211,8 @@ public class PartsTests
 		Assert.NotSame(a.renderer.sharedMaterial, b.renderer.sharedMaterial);
 		Assert.Equal("Diffuse", b.renderer.sharedMaterial.shader.name);
 		Assert.Same(b.renderer.sharedMaterial, SceneKit.Atlas.GetShaderMaterial("Diffuse", "", 0));
+		SceneKit.Atlas.TextureImages[0] = new Texture2D(4, 4);   // the atlas image is replaced
+		Assert.Same(SceneKit.Atlas.TextureImages[0], SceneKit.Atlas.GetShaderMaterial("Diffuse", "", 0).GetTexture("_MainTex"));
 		Play.NoExceptions();
 	}
 

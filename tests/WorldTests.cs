@@ -329,6 +329,12 @@ public class WorldTests
 		Bus.position = car.transform.position + new Vector3(3, -1, 0);
 		Play.Do("wait 0.1");
 		Assert.False(car.rigidbody.isKinematic);
+		GameObject twoWheels = SceneKit.Child((GameObject)null, "TwoWheelCar", 0, 0, 0);
+		SceneKit.Child(twoWheels, "WheelL", -1, 0, 0);
+		SceneKit.Child(twoWheels, "WheelR", 1, 0, 0);
+		twoWheels.AddComponent<AutoDriving>();
+		Play.Do("wait 0.2");
+		Assert.Equal(5f, twoWheels.transform.position.z, 0);   // a car with fewer than four wheels runs too
 		Play.NoExceptions();
 	}
 
