@@ -168,6 +168,7 @@ public class BitmapText : MonoBehaviour
 				BitmapFontCharacter fontch = Font.Characters[ch];
 				if (fontch == null)
 				{
+					Array.Clear(triangles, i * 6, 6);
 					continue;
 				}
 				

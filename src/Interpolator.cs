@@ -65,7 +65,8 @@ public class Interpolator
 	/// </summary>
 	protected void AddToList()
 	{
-		if(Added)
+		// A scene load that destroyed the updater also dropped this tween from its list.
+		if(Added && InterpolationUpdater != null && InterpolationUpdater.Interpolaters.Contains(this))
 			return;
 		
 		// The updater object is created on first use and then shared by every Interpolator.
@@ -107,7 +108,8 @@ public class Interpolator
 		AddToList();
 		
 		start = from;
-		this.time = time;
+		// A duration of 0 finishes on the next update.
+		this.time = time == 0 ? float.Epsilon : time;
 		change = to - from;
 		phase = 0;
 		
@@ -122,7 +124,7 @@ public class Interpolator
 		AddToList();
 		
 		start = value;
-		this.time = time;
+		this.time = time == 0 ? float.Epsilon : time;
 		change = to - start;
 		phase = 0;
 		

@@ -1066,7 +1066,7 @@ public class NewMainMenu : MonoBehaviour {
 		
 		if (LevelLoader.IsLoading)
 		{
-			if (MusicPhase > 1.0f)
+			if (MusicPhase > 0.0f)
 			{
 				MusicPhase -= Time.unscaledDeltaTime;
 				if (MusicPhase < 0.0f) MusicPhase = 0.0f;
