@@ -1,4 +1,4 @@
-// Rules the menu jobs rest on: level page locks and results, digit grouping, saved colours and
+// Rules the menu rests on: level page locks and results, digit grouping, saved colours and
 // defaults, tire count, paint price, upgrade prices, paid cash packs.
 using Soomla.Store;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Menu jobs 1-11 (JOBS.md), each from a fresh launch through the start's commands.
+// The menu's screens, each from a fresh launch through the start's commands.
 using System.Collections.Generic;
 using Soomla.Store;
 using UnityEngine;
@@ -24,7 +24,7 @@ public class MenuTests
 	internal static bool Shows(string line) { return Play.Do("screen").Contains("  " + line); }
 
 	[Fact]
-	public void Job01_Intro_AnimatesInAndShowsSavedMoneyAndStars()
+	public void Intro_AnimatesInAndShowsSavedMoneyAndStars()
 	{
 		foreach (RuntimePlatform p in new[] { Win, Android })
 		{
@@ -46,7 +46,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job02_LevelBrowser_ShowsCardsSelectsUnlockedAndPages()
+	public void LevelBrowser_ShowsCardsSelectsUnlockedAndPages()
 	{
 		Boot(Win);
 		PlayerPrefs.SetInt("Stars0", 3);
@@ -83,7 +83,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job03_Play_FadesThenStartsWorldAtChosenLevel()
+	public void Play_FadesThenStartsWorldAtChosenLevel()
 	{
 		Boot(Android);
 		PlayerPrefs.SetInt("Stars0", 2);
@@ -98,7 +98,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job04_Garage_BuyChargesPriceAndSelects()
+	public void Garage_BuyChargesPriceAndSelects()
 	{
 		Boot(Win, 100000);
 		PlayerPrefs.SetInt("Achievement_BussesBought", 3); // no medal reward in the money
@@ -124,7 +124,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job05_Paint_TintsAndBuyChargesAndSavesColours()
+	public void Paint_TintsAndBuyChargesAndSavesColours()
 	{
 		Boot(Android, 1500);
 		Play.Do("wait 2", "click GarageButton", "wait 2", "click PaintButton", "wait 1", "click ColorPicker 0 96", "wait 0.5");
@@ -140,7 +140,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job06_Tuning_ConfirmAcceptChargesDeclineDoesNot()
+	public void Tuning_ConfirmAcceptChargesDeclineDoesNot()
 	{
 		Boot(Android, 3000);
 		Play.Do("wait 2", "click GarageButton", "wait 2", "click TuningButton", "wait 2");
@@ -162,7 +162,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job07_Tires_BrowseBuyFitsAndSelect()
+	public void Tires_BrowseBuyFitsAndSelect()
 	{
 		Boot(Android, 2000);
 		Play.Do("wait 2", "click GarageButton", "wait 2", "click TuningButton", "wait 2", "click TiresButton", "wait 2");
@@ -186,7 +186,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job08_AchievementsScreen_ShowsTiersAndNextReward()
+	public void AchievementsScreen_ShowsTiersAndNextReward()
 	{
 		Boot(Win);
 		PlayerPrefs.SetInt("Achievement_Star", 2);
@@ -206,7 +206,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job09_Settings_SlidersAndInputOptionsSave()
+	public void Settings_SlidersAndInputOptionsSave()
 	{
 		Boot(Win);
 		Play.Do("wait 2", "click SettingsButton", "wait 1.5", "click SoundButton", "wait 0.5",
@@ -225,7 +225,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job10_CashShop_ShowsPricesAndUnpaidPackGivesNothing()
+	public void CashShop_ShowsPricesAndUnpaidPackGivesNothing()
 	{
 		Boot(Android);
 		var screen = Play.Do("wait 2", "click GarageButton", "wait 2", "click InAppPurchases", "wait 1", "screen");
@@ -239,7 +239,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void Job11_Exit_QuitsTheApplication()
+	public void Exit_QuitsTheApplication()
 	{
 		Boot(Android);
 		Play.Do("wait 2", "click ExitButton", "wait 0.1");

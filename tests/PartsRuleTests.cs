@@ -1,4 +1,4 @@
-// Rules the parts of jobs 20 and 26-35 rest on: tween curves, font padding and kernings, sprite clips, medal
+// Rules the other parts rest on: tween curves, font padding and kernings, sprite clips, medal
 // tiers and rewards, tracker thresholds and rebuild, the ad break, the Jumps banner texts.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Jobs 26-35 of JOBS.md: the other scenes and parts the code offers. Parts the example's scenes do
+// The other scenes and parts the code offers. Parts the example's scenes do
 // not hold are built here as a scene would (objects, components, public fields), then run by frames
 // and the host's input device.
 using System;
@@ -36,7 +36,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job26_Showcase_ArrowsCycleBusesAndDragOrbitsCamera()
+	public void Showcase_ArrowsCycleBusesAndDragOrbitsCamera()
 	{
 		Bare();
 		Showcase_Cycler cycler = Obj("Showcase").AddComponent<Showcase_Cycler>();
@@ -68,7 +68,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job27_CameraFlyOrbits_PyramidStacks1496_SwitchBusMovesInput()
+	public void CameraFlyOrbits_PyramidStacks1496_SwitchBusMovesInput()
 	{
 		Bare();
 		Transform target = Obj("Target", 10, 0, 0).transform;
@@ -106,7 +106,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job28_InputMapping_BindsKeyAxisButtonOnceEach()
+	public void InputMapping_BindsKeyAxisButtonOnceEach()
 	{
 		Bare();
 		GameObject go = Obj("Input");
@@ -146,7 +146,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job29_BitmapFont_ParsedAndTextMeshAlignedAndPooled()
+	public void BitmapFont_ParsedAndTextMeshAlignedAndPooled()
 	{
 		Play.Boot();
 		Play.Do("wait 1");
@@ -184,7 +184,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job30_Sprite_QuadFromFrame_Alignment_Flip_Clip_SharedMaterial()
+	public void Sprite_QuadFromFrame_Alignment_Flip_Clip_SharedMaterial()
 	{
 		Bare();
 		JALRAVEX_Sprite a = SceneKit.Sprite(null, "A", "Level02.png", 0, 0, 0, 2, 1);
@@ -217,7 +217,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job31_Tweens_RunOnUnscaledTimeWhilePaused()
+	public void Tweens_RunOnUnscaledTimeWhilePaused()
 	{
 		Bare();
 		Time.timeScale = 0;
@@ -241,7 +241,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job32_Language_BySystemLanguage_EveryKeyInBothTables()
+	public void Language_BySystemLanguage_EveryKeyInBothTables()
 	{
 		Play.Boot(RuntimePlatform.Android, SystemLanguage.German);
 		List<string> shown = Play.Do("wait 3", "click SettingsButton", "wait 1", "click InputButton", "wait 1", "screen");
@@ -267,7 +267,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job33_SaveData_TrackerLoadsCountsSavesAndRebuilds()
+	public void SaveData_TrackerLoadsCountsSavesAndRebuilds()
 	{
 		Play.Boot(RuntimePlatform.WindowsPlayer);
 		// An earlier session's save data.
@@ -296,7 +296,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job34_AdsAndTracking_AdHandsBackToLoader_EventsRecorded()
+	public void AdsAndTracking_AdHandsBackToLoader_EventsRecorded()
 	{
 		Play.Boot();
 		PlayerPrefs.SetFloat("Progress_Jumps", 10);   // the Jumps medal is reached at start
@@ -327,7 +327,7 @@ public class PartsTests
 	}
 
 	[Fact]
-	public void Job35_SmallParts()
+	public void SmallParts()
 	{
 		// MenuCamera glides from its Start position to the level browser's (x 10).
 		Play.Boot();

@@ -1,6 +1,6 @@
-// Rules the world jobs rest on: MainGame's stars, money and best time, GoalZone, ColliderUpdater,
-// TrafficCar, BusDamage, and the mended slips (Next lock, speed count, miles and jumps once, tilt and
-// auto accelerate, trophy number, trophy shown again and its popup).
+// Rules the world rests on: MainGame's stars, money and best time, GoalZone, ColliderUpdater,
+// TrafficCar, BusDamage, and the Next lock, speed count, miles and jumps once, tilt and
+// auto accelerate, trophy number, trophy shown again and its popup.
 using System;
 using System.Linq;
 using Soomla.Store;

@@ -1,4 +1,4 @@
-// World jobs 12-25 (JOBS.md): into the world as the player gets there, then the typed commands.
+// Into the world as the player gets there, then the typed commands.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +46,7 @@ public class WorldTests
 	internal static string[] EndLevelReasons() { return FlurryAndroid.Events.Where(e => e.Name == "EndLevel").Select(e => e.Parameters["level.num"] + ":" + e.Parameters["reason"]).ToArray(); }
 
 	[Fact]
-	public void Job12_LevelStart_PlacesLevelAsksControlsThenTutorialAndCountdown()
+	public void LevelStart_PlacesLevelAsksControlsThenTutorialAndCountdown()
 	{
 		var choice = EnterWorld(prefs: () => PlayerPrefs.SetInt("Stars0", 1), pick: "click LevelPhoto2");
 		Assert.Contains("  text ChooseTitle: Choose your controls", choice);
@@ -67,7 +67,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job13_BusSetup_SavedBusTunedFromUpgradesAndWheels()
+	public void BusSetup_SavedBusTunedFromUpgradesAndWheels()
 	{
 		EnterWorld(prefs: () =>
 		{
@@ -95,7 +95,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job14_Driving_PedalsAndControllerReachBusHudShowsIt()
+	public void Driving_PedalsAndControllerReachBusHudShowsIt()
 	{
 		EnterWorld();
 		Play.Do("touch ThrottleArea 1.5");
@@ -131,7 +131,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job15_Parking_EndsLevelSavesRewardAndCountsUp()
+	public void Parking_EndsLevelSavesRewardAndCountsUp()
 	{
 		foreach (RuntimePlatform p in new[] { Win, Android })
 		{
@@ -157,7 +157,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job16_Failing_HealthOrTimeOutShowsFailedWithoutReward()
+	public void Failing_HealthOrTimeOutShowsFailedWithoutReward()
 	{
 		foreach (RuntimePlatform p in new[] { Android, Win })
 		{
@@ -177,7 +177,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job17_EndScreenButtons_NextRestartMenuReportLevel()
+	public void EndScreenButtons_NextRestartMenuReportLevel()
 	{
 		EnterWorld(prefs: () => PlayerPrefs.SetInt("Stars0", 1));
 		Fail();
@@ -207,7 +207,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job18_Dollars_PayFiftyOnceAndQuickFindsAddUp()
+	public void Dollars_PayFiftyOnceAndQuickFindsAddUp()
 	{
 		EnterWorld();
 		Play.Do("touch ThrottleArea 2");
@@ -222,7 +222,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job19_Trophy_PickupSavesShowsNumberCountsOnce()
+	public void Trophy_PickupSavesShowsNumberCountsOnce()
 	{
 		EnterWorld();
 		Play.Do("touch ThrottleArea 4", "wait 1");
@@ -241,7 +241,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job20_Medals_TierPaysOnceBannerShowsThenEndScreen()
+	public void Medals_TierPaysOnceBannerShowsThenEndScreen()
 	{
 		foreach (RuntimePlatform p in new[] { Win, Android })
 		{
@@ -263,7 +263,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job21_PauseMenu_FreezesResumesSettingsRestartBack()
+	public void PauseMenu_FreezesResumesSettingsRestartBack()
 	{
 		EnterWorld();
 		Play.Do("touch ThrottleArea 2", "click PauseButton", "wait 1");
@@ -287,7 +287,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job22_ReverseHint_ShownInsideTriggerHiddenAfter()
+	public void ReverseHint_ShownInsideTriggerHiddenAfter()
 	{
 		EnterWorld();
 		Play.Do("touch ThrottleArea 4", "wait 0.5");
@@ -298,7 +298,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job23_Traffic_SpawnsPastFarPlaneFollowsRingPoolsAndAutoCarFallsLoose()
+	public void Traffic_SpawnsPastFarPlaneFollowsRingPoolsAndAutoCarFallsLoose()
 	{
 		EnterWorld();
 		Transform cam = Camera.main.transform;
@@ -339,7 +339,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job24_LoadingQualityColliders_FadeAppliedLevelNearColliders()
+	public void LoadingQualityColliders_FadeAppliedLevelNearColliders()
 	{
 		EnterWorld(prefs: () => QualityManager.currentQuality = 1);
 		Assert.Equal(4, QualitySettings.GetQualityLevel());
@@ -359,7 +359,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void Job25_Camera_FollowsBusCSwitchesViewADTurn()
+	public void Camera_FollowsBusCSwitchesViewADTurn()
 	{
 		EnterWorld();
 		Transform cam = Camera.main.transform;
