@@ -108,11 +108,11 @@ public class AchievementTracker : MonoBehaviour
         CheckAchievements();
     }
     
-    public static void SetHighspeed(int n)
+    public static void SetHighspeed(int level)
     {
         if(Medal.Instance != null)
         {
-            Medal.AddMedal("Highspeed", n);
+            Medal.AddMedal("Highspeed", level);
         }
     }
     
@@ -146,17 +146,17 @@ public class AchievementTracker : MonoBehaviour
         // The three checks run in sequence, so one very fast finish can climb several tiers at
         // once: with timeFactor 0.4 and Fast at 0, it becomes 1, then 2, then 3. Fast never drops
         // back down.
-        if(timeFactor <= (float)0.5 && Fast == 0)
+        if(timeFactor <= 0.5f && Fast == 0)
         {
             Fast = 1;
         }
         
-        if(timeFactor <= (float)0.45 && Fast == 1)
+        if(timeFactor <= 0.45f && Fast == 1)
         {
             Fast = 2;
         }
         
-        if(timeFactor <= (float)0.4 && Fast == 2)
+        if(timeFactor <= 0.4f && Fast == 2)
         {
             Fast = 3;
         }
