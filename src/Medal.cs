@@ -28,12 +28,12 @@ public class Medal : MonoBehaviour {
 		// Reported on every call, even when no new tier is earned.
 		Tracking.Achievement(Name, Level);
 		
-		int Medal = PlayerData.GetMedal(Name);
-		if(Medal < Level)
+		int OldLevel = PlayerData.GetMedal(Name);
+		if(OldLevel < Level)
 		{
 			PlayerData.SetMedal(Name, Level);
 			
-			for(int i = Medal + 1; i <= Level; i++)
+			for(int i = OldLevel + 1; i <= Level; i++)
 			{
 				// Tier 1 pays 250, tier 2 pays 500, tier 3 pays 750; going from 0 to 3 at once
 				// pays 1500.
@@ -123,14 +123,14 @@ public class Medal : MonoBehaviour {
 	{
 		Initialize();
 		
-		string Medal = "Bronze";
+		string Tier = "Bronze";
 		if(AchievementLevel == 2)
 		{
-			Medal = "Silver";
+			Tier = "Silver";
 		}
 		if(AchievementLevel == 3)
 		{
-			Medal = "Gold";
+			Tier = "Gold";
 		}
 		
 		// These amounts must stay the same as the rewards in AddMedal.
@@ -147,15 +147,15 @@ public class Medal : MonoBehaviour {
 			Money.Text = "750";
 		}
 		
-		Border.GetComponent<JALRAVEX_Sprite>().FrameName = Medal + "MedalBorder.png";
-		Inner.GetComponent<JALRAVEX_Sprite>().FrameName = Medal + "MedalInner.png";
-		Flag0.GetComponent<JALRAVEX_Sprite>().FrameName = Medal + "MedalFlag.png";
-		Flag1.GetComponent<JALRAVEX_Sprite>().FrameName = Medal + "MedalFlag.png";
+		Border.GetComponent<JALRAVEX_Sprite>().FrameName = Tier + "MedalBorder.png";
+		Inner.GetComponent<JALRAVEX_Sprite>().FrameName = Tier + "MedalInner.png";
+		Flag0.GetComponent<JALRAVEX_Sprite>().FrameName = Tier + "MedalFlag.png";
+		Flag1.GetComponent<JALRAVEX_Sprite>().FrameName = Tier + "MedalFlag.png";
 		
-		Icon.GetComponent<JALRAVEX_Sprite>().FrameName = AchievementName + "_" + Medal + ".png";
+		Icon.GetComponent<JALRAVEX_Sprite>().FrameName = AchievementName + "_" + Tier + ".png";
 		
 		Title.GetComponent<BitmapText>().Text = LanguageTable.GetText("Achievement." + AchievementName + ".Title");
-		Description.GetComponent<BitmapText>().Text = LanguageTable.GetText("Achievement." + AchievementName + "." + Medal + "Description");
+		Description.GetComponent<BitmapText>().Text = LanguageTable.GetText("Achievement." + AchievementName + "." + Tier + "Description");
 		
 		Title.renderer.enabled = false;
 		Description.renderer.enabled = false;
