@@ -55,21 +55,19 @@ public class CarSwitcher : MonoBehaviour {
 	{
 		Instance = this;
 		
-		int c = PlayerData.GetSelectedBus();
-		
-		BusNum = c;
+		BusNum = PlayerData.GetSelectedBus();
 		Color = 0;
 		
 		if (overrideBus != -1) BusNum = overrideBus;
 		
-		int bb = BusNum;
+		int selectedBus = BusNum;
 		
 		for (int i = 0; i < Busses.Length; ++i)
 		{
-			// Only the bus at index bb stays active; every other bus is switched off.
-			Busses[i].gameObject.SetActive(i == bb);
+			// Only the bus at index selectedBus stays active; every other bus is switched off.
+			Busses[i].gameObject.SetActive(i == selectedBus);
 			
-			if (i == bb)
+			if (i == selectedBus)
 			{
 				CarControl cc = Busses[i].GetComponent<CarControl>();
 				
@@ -118,32 +116,32 @@ public class CarSwitcher : MonoBehaviour {
 				
 				// JointSpring is a struct, so these are copies; they only take effect once
 				// assigned back below.
-				JointSpring spr1 = WheelFL_WheelCollider.suspensionSpring;
-				JointSpring spr2 = WheelFR_WheelCollider.suspensionSpring;
-				JointSpring spr3 = WheelRL_WheelCollider.suspensionSpring;
-				JointSpring spr4 = WheelRR_WheelCollider.suspensionSpring;
+				JointSpring springFL = WheelFL_WheelCollider.suspensionSpring;
+				JointSpring springFR = WheelFR_WheelCollider.suspensionSpring;
+				JointSpring springRL = WheelRL_WheelCollider.suspensionSpring;
+				JointSpring springRR = WheelRR_WheelCollider.suspensionSpring;
 				
-				spr1.targetPosition = wheelSpring;
-				spr2.targetPosition = wheelSpring;
-				spr3.targetPosition = wheelSpring;
-				spr4.targetPosition = wheelSpring;
+				springFL.targetPosition = wheelSpring;
+				springFR.targetPosition = wheelSpring;
+				springRL.targetPosition = wheelSpring;
+				springRR.targetPosition = wheelSpring;
 				
-				spr1.damper = 2000f + suspension * 500;
-				spr2.damper = 2000f + suspension * 500;
+				springFL.damper = 2000f + suspension * 500;
+				springFR.damper = 2000f + suspension * 500;
 				// Rear wheels get slightly stiffer damping and springs than the front. At
 				// suspension 0.25 this gives 2000 front and 2100 rear.
-				spr3.damper = 2100f + suspension * 500;
-				spr4.damper = 2100f + suspension * 500;
+				springRL.damper = 2100f + suspension * 500;
+				springRR.damper = 2100f + suspension * 500;
 				
-				spr1.spring = 20000f + suspension * 5000;
-				spr2.spring = 20000f + suspension * 5000;
-				spr3.spring = 21000f + suspension * 5000;
-				spr4.spring = 21000f + suspension * 5000;
+				springFL.spring = 20000f + suspension * 5000;
+				springFR.spring = 20000f + suspension * 5000;
+				springRL.spring = 21000f + suspension * 5000;
+				springRR.spring = 21000f + suspension * 5000;
 				
-				WheelFL_WheelCollider.suspensionSpring = spr1;
-				WheelFR_WheelCollider.suspensionSpring = spr2;
-				WheelRL_WheelCollider.suspensionSpring = spr3;
-				WheelRR_WheelCollider.suspensionSpring = spr4;
+				WheelFL_WheelCollider.suspensionSpring = springFL;
+				WheelFR_WheelCollider.suspensionSpring = springFR;
+				WheelRL_WheelCollider.suspensionSpring = springRL;
+				WheelRR_WheelCollider.suspensionSpring = springRR;
 				
 				WheelFL_WheelCollider.mass = 1f;
 				WheelFR_WheelCollider.mass = 1f;
@@ -158,36 +156,36 @@ public class CarSwitcher : MonoBehaviour {
 				WheelRL_WheelCollider.suspensionDistance = suspDist;
 				WheelRR_WheelCollider.suspensionDistance = suspDist;
 				
-				CarAntiRollBar[] crabs = cc.GetComponents<CarAntiRollBar>();
+				CarAntiRollBar[] antiRollBars = cc.GetComponents<CarAntiRollBar>();
 				
-				for (int h = 0; h < crabs.Length; ++h)
+				for (int h = 0; h < antiRollBars.Length; ++h)
 				{
 					// Both grip and engine power raise anti-roll stiffness, with power weighted
 					// four times as much as grip.
-					crabs[h].AntiRoll = 80000f + grip * 10000f + power * 40000f;
-					crabs[h].AntiRollFactor = 1f;
-					crabs[h].StrictMode = 2;
-					crabs[h].AntiRollBias = 0.1f;
+					antiRollBars[h].AntiRoll = 80000f + grip * 10000f + power * 40000f;
+					antiRollBars[h].AntiRollFactor = 1f;
+					antiRollBars[h].StrictMode = 2;
+					antiRollBars[h].AntiRollBias = 0.1f;
 				}
 
 				MainGame.DamageReduction = CarStats.GetResistanceUpgrade(i) * 0.5f;
 				
 				CarVisuals cv = cc.GetComponent<CarVisuals>();
 				// The saved wheel choice must be a valid index into CarWheels.
-				Mesh m = CarWheels[PlayerData.GetWheels(i)];
+				Mesh wheelMesh = CarWheels[PlayerData.GetWheels(i)];
 				
-				cv.MeshFL.GetComponent<MeshFilter>().sharedMesh = m;
-				cv.MeshFR.GetComponent<MeshFilter>().sharedMesh = m;
-				cv.MeshRL.GetComponent<MeshFilter>().sharedMesh = m;
-				cv.MeshRR.GetComponent<MeshFilter>().sharedMesh = m;
+				cv.MeshFL.GetComponent<MeshFilter>().sharedMesh = wheelMesh;
+				cv.MeshFR.GetComponent<MeshFilter>().sharedMesh = wheelMesh;
+				cv.MeshRL.GetComponent<MeshFilter>().sharedMesh = wheelMesh;
+				cv.MeshRR.GetComponent<MeshFilter>().sharedMesh = wheelMesh;
 				
 				// Called only after every setting above has been written.
 				cc.Initialize();
 			}
 		}
 		
-		mainGame.SetPlayer(Busses[bb].GetComponent<CarControl>());
-		rotateAround.around = Busses[bb].transform;
+		mainGame.SetPlayer(Busses[selectedBus].GetComponent<CarControl>());
+		rotateAround.around = Busses[selectedBus].transform;
 	}
 	
 	void Update () 
