@@ -115,7 +115,7 @@ public class ColliderUpdater : MonoBehaviour
 			OldPlayerZoneX = px;
 			OldPlayerZoneY = py;
 			
-			List<Collider> cc = new List<Collider>();
+			List<Collider> nearColliders = new List<Collider>();
 			
 			for (int x = -1; x <= 1; ++x)
 			{
@@ -126,7 +126,7 @@ public class ColliderUpdater : MonoBehaviour
 					{
 						for (int j = 0; j < Colliders[index].l.Count; ++j)
 						{
-							cc.Add(Colliders[index].l[j]);
+							nearColliders.Add(Colliders[index].l[j]);
 						}
 					}
 				}
@@ -137,16 +137,16 @@ public class ColliderUpdater : MonoBehaviour
 				{
 					// Colliders that are still in the new block stay on, so they are never toggled
 					// off and on again.
-					if (c != null && !cc.Contains(c)) c.enabled = false;
+					if (c != null && !nearColliders.Contains(c)) c.enabled = false;
 				}
 			
-			foreach (Collider c in cc)
+			foreach (Collider c in nearColliders)
 			{
 				if (c != null) c.enabled = true;
 			}
 			
 			// Becomes the set to switch off on the next zone change.
-			ActiveColliders = cc;
+			ActiveColliders = nearColliders;
 		}
 	}
 	
