@@ -102,12 +102,12 @@ public class MenuCamera : MonoBehaviour
             var targetPosition = Positions[LastTarget].TargetPos;
             if (LastTarget == "Wheels")
             {
-                var targetPosition2 = Positions["WheelsEnd"].Pos - Positions["Wheels"].Pos;
-                var targetPosition3 =  Positions["WheelsEnd"].TargetPos  - Positions["Wheels"].TargetPos;
+                var positionSpan = Positions["WheelsEnd"].Pos - Positions["Wheels"].Pos;
+                var targetSpan =  Positions["WheelsEnd"].TargetPos  - Positions["Wheels"].TargetPos;
                 // Wheel positions are spaced in ninths from Wheels to WheelsEnd, so WheelNum 9
                 // lands on WheelsEnd.
-                position += targetPosition2 / 9f * WheelNum;
-                targetPosition += targetPosition3 / 9f * WheelNum;
+                position += positionSpan / 9f * WheelNum;
+                targetPosition += targetSpan / 9f * WheelNum;
             }
 
             var npos = LastPosition + (position - LastPosition) * phase;
