@@ -37,9 +37,9 @@ public class Traffic : MonoBehaviour
 		{
 			if ( transform.Find("Waypoints") == null )
 			{
-				GameObject g = new GameObject("Waypoints");
-				g.transform.parent = transform;
-				WaypointsTransform = g.transform;
+				GameObject waypointsObject = new GameObject("Waypoints");
+				waypointsObject.transform.parent = transform;
+				WaypointsTransform = waypointsObject.transform;
 			}
 		}
 		else
@@ -47,14 +47,14 @@ public class Traffic : MonoBehaviour
 			// Decrementing i after RemoveAt keeps the next car from being skipped.
 			for ( int i = 0; i < ActiveCars.Count; i++ )
 			{
-				TrafficCar c = ActiveCars[i];
-				float distance = Vector3.Distance(c.Body.transform.position, GameCamera.transform.position);
+				TrafficCar car = ActiveCars[i];
+				float distance = Vector3.Distance(car.Body.transform.position, GameCamera.transform.position);
 				if ( distance > DegenerationRange )
 				{
 					// Cars are deactivated and pooled rather than destroyed, and reused before any
 					// new prefab is instantiated.
-					CarPool.Add(c);
-					c.gameObject.SetActive(false);
+					CarPool.Add(car);
+					car.gameObject.SetActive(false);
 					ActiveCars.RemoveAt(i);
 					i--;
 				}
