@@ -14,7 +14,7 @@ public class ColliderUpdater : MonoBehaviour
 	}
 	
 	[System.Serializable]
-	public class SubList2
+	public class MeshSubList
 	{
 		public List<MeshRenderer> l = new List<MeshRenderer>();
 	}
@@ -30,7 +30,7 @@ public class ColliderUpdater : MonoBehaviour
 	public Vector3 MeshOffset;
 	
 	public List<SubList> Colliders = new List<SubList>();
-	public List<SubList2> Meshes = new List<SubList2>();
+	public List<MeshSubList> Meshes = new List<MeshSubList>();
 	
 	public float CheckTime = 0.25f;
 	protected float CheckTimer = 0f;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Trophy : MonoBehaviour {
 	public Material alreadyMaterial;
 	protected bool already;
-	protected int num;
+	protected int LevelNum;
 
 	void OnTriggerEnter(Collider col) {
 		if (col.gameObject.layer != 9) { //Player
@@ -16,7 +16,7 @@ public class Trophy : MonoBehaviour {
 		}
 		TrophyDisplay.Instance.Show();
 		AudioSource.PlayClipAtPoint(NewPauseMenu.Instance.CollectSound, Vector3.zero, PlayerData.GetSoundVolume());
-		PlayerData.AddTrophy(num);
+		PlayerData.AddTrophy(LevelNum);
 		PlayerData.Save();
 		// Hides the trophy so it cannot fire again this run.
 		gameObject.SetActive(false);
@@ -25,8 +25,8 @@ public class Trophy : MonoBehaviour {
 
 	public void Reset() {
 		// Trophies are kept per level number, so this must run after MainGame.LevelNum is set.
-		num = FindObjectOfType<MainGame>().LevelNum;
-		already = PlayerData.GetTrophy(num);
+		LevelNum = FindObjectOfType<MainGame>().LevelNum;
+		already = PlayerData.GetTrophy(LevelNum);
 		if (already) {
 			renderer.material = alreadyMaterial;
 		}
