@@ -224,21 +224,20 @@ public class EndScreen : MonoBehaviour
 		TitleText.Text = string.Empty;
 		TrophyText.Text = string.Empty;
 		HealthText.Text = string.Empty;
-		MainGame instance = MainGame.Instance;
-		int num = 0;
+		MainGame game = MainGame.Instance;
+		int neededStars = 0;
 		// A star requirement is read only when a level exists after the current one; on the last
-		// level num stays 0, so Next is never locked.
-		if (LevelData.Levels.Count > instance.LevelNum + 1)
+		// level neededStars stays 0, so Next is never locked.
+		if (LevelData.Levels.Count > game.LevelNum + 1)
 		{
 			// The requirement is read from the next level's entry.
-			Level level = LevelData.Levels[instance.LevelNum + 1];
-			num = level.NeededStars;
+			neededStars = LevelData.Levels[game.LevelNum + 1].NeededStars;
 		}
-		if (PlayerData.GetStars() < num)
+		if (PlayerData.GetStars() < neededStars)
 		{
 			NextButtonLocked.renderer.enabled = true;
 			// Adding string.Empty turns the int into text.
-			StarsNeeded.Text = num + string.Empty;
+			StarsNeeded.Text = neededStars + string.Empty;
 			CanAdvance = false;
 		}
 		else
@@ -323,13 +322,13 @@ public class EndScreen : MonoBehaviour
 	/// </summary>
 	private void UpdateStatus(float value)
 	{
-		float num = Transition.QUAD_EASEIN.GetValue(value);
+		float eased = Transition.QUAD_EASEIN.GetValue(value);
 		if (_Finished)
 		{
 			Good.renderer.enabled = true;
-			Good.transform.localRotation = Quaternion.AngleAxis(num * 20f, new Vector3(0f, 0f, 1f));
-			float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-			Good.transform.localScale = new Vector3(num2, num2, num2);
+			Good.transform.localRotation = Quaternion.AngleAxis(eased * 20f, new Vector3(0f, 0f, 1f));
+			float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+			Good.transform.localScale = new Vector3(scale, scale, scale);
 			TitleText.Text = LanguageTable.GetText("Endscreen.Title.Success");
 			TitleText.renderer.enabled = true;
 			if (value > 0.9f && !parkedInterpolator.running)
@@ -340,9 +339,9 @@ public class EndScreen : MonoBehaviour
 		else
 		{
 			Bad.renderer.enabled = true;
-			Bad.transform.localRotation = Quaternion.AngleAxis(num * 20f, new Vector3(0f, 0f, 1f));
-			float num3 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-			Bad.transform.localScale = new Vector3(num3, num3, num3);
+			Bad.transform.localRotation = Quaternion.AngleAxis(eased * 20f, new Vector3(0f, 0f, 1f));
+			float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+			Bad.transform.localScale = new Vector3(scale, scale, scale);
 			TitleText.Text = LanguageTable.GetText("Endscreen.Title.Failed");
 			TitleText.renderer.enabled = true;
 			if (value > 0.9f && !parkedInterpolator.running)
@@ -370,11 +369,11 @@ public class EndScreen : MonoBehaviour
 				// update.
 				Sound2Played = true;
 			}
-			float num = Transition.QUAD_EASEIN.GetValue(value);
+			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			Star0.renderer.enabled = true;
-			Star0.transform.localRotation = Quaternion.AngleAxis((1f - num) * 20f, new Vector3(0f, 0f, 1f));
-			float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-			Star0.transform.localScale = new Vector3(num2, num2, num2);
+			Star0.transform.localRotation = Quaternion.AngleAxis((1f - eased) * 20f, new Vector3(0f, 0f, 1f));
+			float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+			Star0.transform.localScale = new Vector3(scale, scale, scale);
 			ParkedText.Text = LanguageTable.GetText("Endscreen.Parked");
 			ParkedText.renderer.enabled = true;
 			if (value > 0.9f && !timeInterpolator.running)
@@ -402,15 +401,15 @@ public class EndScreen : MonoBehaviour
 					Time.timeScale = 0f;
 					Sound3Played = true;
 				}
-				float num = Transition.QUAD_EASEIN.GetValue(value);
+				float eased = Transition.QUAD_EASEIN.GetValue(value);
 				Star1.renderer.enabled = true;
-				Star1.transform.localRotation = Quaternion.AngleAxis((1f - num) * 20f, new Vector3(0f, 0f, 1f));
-				float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-				Star1.transform.localScale = new Vector3(num2, num2, num2);
+				Star1.transform.localRotation = Quaternion.AngleAxis((1f - eased) * 20f, new Vector3(0f, 0f, 1f));
+				float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+				Star1.transform.localScale = new Vector3(scale, scale, scale);
 			}
 			TimeText.renderer.enabled = true;
 			// Counts the shown time up from 0 to _Time along with the tween.
-			TimeText.Text = LevelPhoto.ParseTime((int)((float)_Time * value));
+			TimeText.Text = LevelPhoto.ParseTime((int)(_Time * value));
 			if (value > 0.9f && !healthInterpolator.running)
 			{
 				healthInterpolator.To(1f, 0.5f);
@@ -436,13 +435,13 @@ public class EndScreen : MonoBehaviour
 					Time.timeScale = 0f;
 					Sound4Played = true;
 				}
-				float num = Transition.QUAD_EASEIN.GetValue(value);
+				float eased = Transition.QUAD_EASEIN.GetValue(value);
 				Star2.renderer.enabled = true;
-				Star2.transform.localRotation = Quaternion.AngleAxis((1f - num) * 20f, new Vector3(0f, 0f, 1f));
-				float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-				Star2.transform.localScale = new Vector3(num2, num2, num2);
+				Star2.transform.localRotation = Quaternion.AngleAxis((1f - eased) * 20f, new Vector3(0f, 0f, 1f));
+				float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+				Star2.transform.localScale = new Vector3(scale, scale, scale);
 			}
-			HealthText.Text = string.Empty + (int)((float)_Damage * value);
+			HealthText.Text = string.Empty + (int)(_Damage * value);
 		}
 		// The trophy and dollar stages are started on success and failure alike, so the chain
 		// always reaches UpdateDollar and the buttons.
@@ -470,11 +469,11 @@ public class EndScreen : MonoBehaviour
 				Time.timeScale = 0f;
 				Sound1Played = true;
 			}
-			float num = Transition.QUAD_EASEIN.GetValue(value);
+			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			Trophy.renderer.enabled = true;
-			Trophy.transform.localRotation = Quaternion.AngleAxis((1f - num) * 20f, new Vector3(0f, 0f, 1f));
-			float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-			Trophy.transform.localScale = new Vector3(num2, num2, num2);
+			Trophy.transform.localRotation = Quaternion.AngleAxis((1f - eased) * 20f, new Vector3(0f, 0f, 1f));
+			float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+			Trophy.transform.localScale = new Vector3(scale, scale, scale);
 			TrophyText.Text = LanguageTable.GetText("Endscreen.Trophy");
 		}
 		if (_Finished)
@@ -502,13 +501,13 @@ public class EndScreen : MonoBehaviour
 				Time.timeScale = 0f;
 				Sound5Played = true;
 			}
-			float num = Transition.QUAD_EASEIN.GetValue(value);
+			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			DollarIcon.renderer.enabled = true;
-			DollarIcon.transform.localRotation = Quaternion.AngleAxis((1f - num) * 20f, new Vector3(0f, 0f, 1f));
-			float num2 = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
-			DollarIcon.transform.localScale = new Vector3(num2, num2, num2);
+			DollarIcon.transform.localRotation = Quaternion.AngleAxis((1f - eased) * 20f, new Vector3(0f, 0f, 1f));
+			float scale = 1f + Mathf.Min((1f - value) * 4f, 1f) * 1.5f;
+			DollarIcon.transform.localScale = new Vector3(scale, scale, scale);
 			MoneyText.renderer.enabled = true;
-			MoneyText.Text = string.Empty + (int)((float)_Money * value);
+			MoneyText.Text = string.Empty + (int)(_Money * value);
 		}
 		// The buttons appear only once the last tween reaches its end, whatever the result.
 		if (value >= 1f)
@@ -529,38 +528,38 @@ public class EndScreen : MonoBehaviour
 	{
 		// time / 60 is already integer division, so the floor changes nothing for non-negative
 		// input.
-		int num = Mathf.FloorToInt(time / 60);
-		int num2 = time - num * 60;
-		string text = num + string.Empty;
-		string text2 = num2 + string.Empty;
-		if (text.Length == 1)
+		int minutes = Mathf.FloorToInt(time / 60);
+		int seconds = time - minutes * 60;
+		string minutesText = minutes + string.Empty;
+		string secondsText = seconds + string.Empty;
+		if (minutesText.Length == 1)
 		{
-			text = "0" + text;
+			minutesText = "0" + minutesText;
 		}
-		if (text2.Length == 1)
+		if (secondsText.Length == 1)
 		{
-			text2 = "0" + text2;
+			secondsText = "0" + secondsText;
 		}
-		return text + ":" + text2;
+		return minutesText + ":" + secondsText;
 	}
 
 	/// <summary>
-	/// Formats with a dot every three digits from the right. Example: 1234567 walks num 4 then 1,
-	/// giving "1" + ".234" + ".567" = "1.234.567"; for 999 the loop is skipped and Substring(0, 3)
-	/// returns it whole.
+	/// Formats with a dot every three digits from the right. Example: 1234567 walks groupStart 4
+	/// then 1, giving "1" + ".234" + ".567" = "1.234.567"; for 999 the loop is skipped and
+	/// Substring(0, 3) returns it whole.
 	/// </summary>
 	private string AddPoints(int number)
 	{
-		string text = number + string.Empty;
-		string text2 = string.Empty;
-		int num = text.Length - 3;
-		while (num > 0)
+		string digits = number + string.Empty;
+		string grouped = string.Empty;
+		int groupStart = digits.Length - 3;
+		while (groupStart > 0)
 		{
-			text2 = "." + text.Substring(num, 3) + text2;
-			num -= 3;
+			grouped = "." + digits.Substring(groupStart, 3) + grouped;
+			groupStart -= 3;
 		}
-		// When the loop ends num is 0, -1 or -2, so 3 + num is the length of the leading group (3,
-		// 2 or 1 digits).
-		return text.Substring(0, 3 + num) + text2;
+		// When the loop ends groupStart is 0, -1 or -2, so 3 + groupStart is the length of the
+		// leading group (3, 2 or 1 digits).
+		return digits.Substring(0, 3 + groupStart) + grouped;
 	}
 }
