@@ -123,8 +123,8 @@ public class MainGame : MonoBehaviour {
 		return data;
 	}
 
-	public void EndGame(Complete c) {
-		OnComplete = c;
+	public void EndGame(Complete callback) {
+		OnComplete = callback;
 		AchievementTracker.AddMiles(Miles);
 		AchievementTracker.AddJumps(Jumps);
 		Debug.Log(CarsCrashed);
@@ -272,8 +272,8 @@ public class MainGame : MonoBehaviour {
 
 				if (DamageTimer > 0) {
 					DamageTimer -= Time.unscaledDeltaTime;
-					float a = Mathf.Clamp(DamageTimer * 2f, 0f, 1f);
-					HealthText.renderer.material.SetColor("_Color", new Color(1, 1f-a, 1f-a, 1));
+					float flash = Mathf.Clamp(DamageTimer * 2f, 0f, 1f);
+					HealthText.renderer.material.SetColor("_Color", new Color(1, 1f-flash, 1f-flash, 1));
 				}
 
 				LastHealth = Mathf.CeilToInt(Health);
@@ -353,7 +353,7 @@ public class MainGame : MonoBehaviour {
 
 	protected string ParseTime(int time) {
 		// Integer division already floors; 125 gives "02:05".
-		int minutes = (int) Mathf.FloorToInt((float) (time / 60));
+		int minutes = Mathf.FloorToInt(time / 60);
 		int seconds = time - minutes * 60;
 		string strMinutes = minutes + "";
 		string strSeconds = seconds + "";
