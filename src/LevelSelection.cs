@@ -31,7 +31,7 @@ public class LevelSelection : MonoBehaviour {
 		SetLevels();
 		for(int i = 0; i < FirstLevels.Length; i++)
 		{
-			LevelPhoto LP = (LevelPhoto)FirstLevels[i];
+			LevelPhoto LP = FirstLevels[i];
 			LP.Num = i;
 			SimpleButton Button = LP.GetComponent<SimpleButton>();
 			// The button passes the card itself to SelectLevel.
@@ -40,7 +40,7 @@ public class LevelSelection : MonoBehaviour {
 		}
 		for(int i = 0; i < SecondLevels.Length; i++)
 		{
-			LevelPhoto LP = (LevelPhoto)SecondLevels[i];
+			LevelPhoto LP = SecondLevels[i];
 			LP.Num = i;
 			SimpleButton Button = LP.GetComponent<SimpleButton>();
 			Button.Data = LP;
