@@ -10,7 +10,7 @@ public class InputManager: MonoBehaviour
     protected InputElement[] inputs;
     public int NumButtons = 10;
     public int NumAxis = 20;
-    public delegate void OnTrigger(int num);
+    public delegate void OnTrigger(int slot);
     protected OnTrigger OnNextInput;
 
     void Start()
@@ -51,11 +51,11 @@ public class InputManager: MonoBehaviour
     /// <summary>
     /// Out-of-range slots read as 0, so a stale or -1 index is harmless.
     /// </summary>
-    public float GetInputValue(int num)
+    public float GetInputValue(int slot)
     {
-        if (num >= 0 && num < inputs.Length)
+        if (slot >= 0 && slot < inputs.Length)
         {
-            return inputs[num].value;
+            return inputs[slot].value;
         }
         return 0;
     }
