@@ -10,9 +10,9 @@ public class SliderThumb : MonoBehaviour {
 			// under the cursor.
 			if (value) {
 				Vector3 input = GUICamera.ScreenToWorldPoint(Input.mousePosition);
-				Vector3 thisPosition = input - Slider.transform.position;
+				Vector3 pointer = input - Slider.transform.position;
 				
-				Off = transform.localPosition - thisPosition;
+				Off = transform.localPosition - pointer;
 			}
 			_Selected = value;
 		}
@@ -24,10 +24,10 @@ public class SliderThumb : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Uses the camera on the nearest parent to turn screen positions into world space.
-		Transform P = transform;
-		while ((P = P.parent) != null) {
-			if (P.camera != null) {
-				GUICamera = P.camera;
+		Transform ancestor = transform;
+		while ((ancestor = ancestor.parent) != null) {
+			if (ancestor.camera != null) {
+				GUICamera = ancestor.camera;
 				break;
 			}
 		}
