@@ -98,15 +98,15 @@ public class EndScreen : MonoBehaviour
 
 	protected int _Money;
 
-	protected bool Sound1Played;
+	protected bool TrophySoundPlayed;
 
-	protected bool Sound2Played;
+	protected bool ParkedSoundPlayed;
 
-	protected bool Sound3Played;
+	protected bool TimeSoundPlayed;
 
-	protected bool Sound4Played;
+	protected bool HealthSoundPlayed;
 
-	protected bool Sound5Played;
+	protected bool DollarSoundPlayed;
 
 	protected bool CanLoadLevel;
 
@@ -173,11 +173,11 @@ public class EndScreen : MonoBehaviour
 		Trophy.renderer.enabled = false;
 		swooshPlayed = false;
 		base.transform.localPosition = new Vector3(0f, 1.744f, base.transform.localPosition.z);
-		Sound1Played = false;
-		Sound2Played = false;
-		Sound3Played = false;
-		Sound4Played = false;
-		Sound5Played = false;
+		TrophySoundPlayed = false;
+		ParkedSoundPlayed = false;
+		TimeSoundPlayed = false;
+		HealthSoundPlayed = false;
+		DollarSoundPlayed = false;
 		MenuButton.transform.localPosition = new Vector3(MenuButton.transform.localPosition.x, -5f, 0.315f);
 		RestartButton.transform.localPosition = new Vector3(RestartButton.transform.localPosition.x, -5f, 0.315f);
 		NextButton.transform.localPosition = new Vector3(NextButton.transform.localPosition.x, -5f, 0.315f);
@@ -357,7 +357,7 @@ public class EndScreen : MonoBehaviour
 	{
 		if (_Finished)
 		{
-			if (!Sound2Played)
+			if (!ParkedSoundPlayed)
 			{
 				// timeScale is raised to 1 around each clip and set back to 0 afterwards, matching
 				// DoShow and the button handlers; the screen keeps the game paused while it
@@ -367,7 +367,7 @@ public class EndScreen : MonoBehaviour
 				Time.timeScale = 0f;
 				// The flag keeps the ding to one play, since this callback fires on every tween
 				// update.
-				Sound2Played = true;
+				ParkedSoundPlayed = true;
 			}
 			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			Star0.renderer.enabled = true;
@@ -393,13 +393,13 @@ public class EndScreen : MonoBehaviour
 		{
 			if (_TimeStar)
 			{
-				if (!Sound3Played)
+				if (!TimeSoundPlayed)
 				{
 					Time.timeScale = 1f;
 					AudioSource.PlayClipAtPoint(DingSound, Vector3.zero);
 					AudioSource.PlayClipAtPoint(CounterSound, Vector3.zero);
 					Time.timeScale = 0f;
-					Sound3Played = true;
+					TimeSoundPlayed = true;
 				}
 				float eased = Transition.QUAD_EASEIN.GetValue(value);
 				Star1.renderer.enabled = true;
@@ -427,13 +427,13 @@ public class EndScreen : MonoBehaviour
 		{
 			if (_HealthStar)
 			{
-				if (!Sound4Played)
+				if (!HealthSoundPlayed)
 				{
 					Time.timeScale = 1f;
 					AudioSource.PlayClipAtPoint(DingSound, Vector3.zero);
 					AudioSource.PlayClipAtPoint(CounterSound, Vector3.zero);
 					Time.timeScale = 0f;
-					Sound4Played = true;
+					HealthSoundPlayed = true;
 				}
 				float eased = Transition.QUAD_EASEIN.GetValue(value);
 				Star2.renderer.enabled = true;
@@ -462,12 +462,12 @@ public class EndScreen : MonoBehaviour
 	{
 		if (_Trophy)
 		{
-			if (!Sound1Played)
+			if (!TrophySoundPlayed)
 			{
 				Time.timeScale = 1f;
 				AudioSource.PlayClipAtPoint(DingSound, Vector3.zero);
 				Time.timeScale = 0f;
-				Sound1Played = true;
+				TrophySoundPlayed = true;
 			}
 			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			Trophy.renderer.enabled = true;
@@ -493,13 +493,13 @@ public class EndScreen : MonoBehaviour
 	{
 		if (_Finished)
 		{
-			if (!Sound5Played)
+			if (!DollarSoundPlayed)
 			{
 				Time.timeScale = 1f;
 				AudioSource.PlayClipAtPoint(DingSound, Vector3.zero);
 				AudioSource.PlayClipAtPoint(CounterSound, Vector3.zero);
 				Time.timeScale = 0f;
-				Sound5Played = true;
+				DollarSoundPlayed = true;
 			}
 			float eased = Transition.QUAD_EASEIN.GetValue(value);
 			DollarIcon.renderer.enabled = true;

@@ -50,37 +50,37 @@ public class InputMapper : MonoBehaviour
 
     public delegate void OnComplete();
 
-    protected GUIStyle style2;
-    protected GUIStyle style;
+    protected GUIStyle textStyle;
+    protected GUIStyle outlineStyle;
 
     void OnGUI()
     { 
         if (this.layer != null && toMap.Count > 0)
         {
             // Styles are built lazily because GUI.skin is only available inside OnGUI.
-            if (style == null)
+            if (outlineStyle == null)
             {
-                style = new GUIStyle(GUI.skin.label);
-                style.fontStyle = FontStyle.Bold;
-                style.fontSize = 20;
-                style.alignment = TextAnchor.MiddleCenter;
-                style.normal.textColor = Color.black;
+                outlineStyle = new GUIStyle(GUI.skin.label);
+                outlineStyle.fontStyle = FontStyle.Bold;
+                outlineStyle.fontSize = 20;
+                outlineStyle.alignment = TextAnchor.MiddleCenter;
+                outlineStyle.normal.textColor = Color.black;
 
 
-                style2 = new GUIStyle(GUI.skin.label);
-                style2.fontStyle = FontStyle.Bold;
-                style2.fontSize = 20;
-                style2.alignment = TextAnchor.MiddleCenter;
-                style2.normal.textColor = Color.white;
+                textStyle = new GUIStyle(GUI.skin.label);
+                textStyle.fontStyle = FontStyle.Bold;
+                textStyle.fontSize = 20;
+                textStyle.alignment = TextAnchor.MiddleCenter;
+                textStyle.normal.textColor = Color.white;
             }
 
             // Four black copies offset by one pixel and a white copy on top give the prompt an
             // outline readable on any background.
-            GUI.Label(new Rect(1, 1, Screen.width, Screen.height), toMap[0].Description, style);
-            GUI.Label(new Rect(-1, -1, Screen.width, Screen.height), toMap[0].Description, style);
-            GUI.Label(new Rect(-1, 1, Screen.width, Screen.height), toMap[0].Description,style);
-            GUI.Label(new Rect(1, -1, Screen.width, Screen.height), toMap[0].Description,style);
-            GUI.Label(new Rect(0, 0, Screen.width, Screen.height), toMap[0].Description,style2);
+            GUI.Label(new Rect(1, 1, Screen.width, Screen.height), toMap[0].Description, outlineStyle);
+            GUI.Label(new Rect(-1, -1, Screen.width, Screen.height), toMap[0].Description, outlineStyle);
+            GUI.Label(new Rect(-1, 1, Screen.width, Screen.height), toMap[0].Description,outlineStyle);
+            GUI.Label(new Rect(1, -1, Screen.width, Screen.height), toMap[0].Description,outlineStyle);
+            GUI.Label(new Rect(0, 0, Screen.width, Screen.height), toMap[0].Description,textStyle);
 
         }
     }

@@ -12,14 +12,14 @@ public class SliderThumb : MonoBehaviour {
 				Vector3 input = GUICamera.ScreenToWorldPoint(Input.mousePosition);
 				Vector3 pointer = input - Slider.transform.position;
 				
-				Off = transform.localPosition - pointer;
+				GrabOffset = transform.localPosition - pointer;
 			}
 			_Selected = value;
 		}
 	}
 	protected Camera GUICamera;
 	
-	protected Vector3 Off = Vector3.zero;
+	protected Vector3 GrabOffset = Vector3.zero;
 	
 	// Use this for initialization
 	void Start () {
@@ -38,7 +38,7 @@ public class SliderThumb : MonoBehaviour {
 		if (_Selected) {
 			// Update value
 			Vector3 input = GUICamera.ScreenToWorldPoint(Input.mousePosition);
-			Vector3 thisPosition = input - Slider.transform.position + Off;
+			Vector3 thisPosition = input - Slider.transform.position + GrabOffset;
 			// Inverse of Slider.UpdateThumb; the Value setter clamps the result.
 			Slider.Value = Slider.MinValue + ((thisPosition.x - Slider.MinX) / (Slider.MaxX - Slider.MinX)) * (Slider.MaxValue - Slider.MinValue);
 			
