@@ -606,8 +606,8 @@ public class JALRAVEX_Sprite : MonoBehaviour
 					{
 						// Grows the frame's UV size back out by its trimmed margins. Example: UVW
 						// 0.2, margins 0.1 and 0.1, SizeFactor 1 gives 0.2 / 0.8 = 0.25.
-						wp = (float)((float)Texture.UVW / (1 - Texture.MarginLeft - Texture.MarginRight)) * SizeFactor;
-						hp = (float)((float)Texture.UVH / (1 - Texture.MarginTop - Texture.MarginBottom)) * SizeFactor;
+						wp = Texture.UVW / (1 - Texture.MarginLeft - Texture.MarginRight) * SizeFactor;
+						hp = Texture.UVH / (1 - Texture.MarginTop - Texture.MarginBottom) * SizeFactor;
 					}
 					else
 					{
@@ -680,17 +680,17 @@ public class JALRAVEX_Sprite : MonoBehaviour
 					// right insets trade places.
 					if (FlipHorizontal == true)
 					{
-						topLeft += new Vector3(((float)Texture.MarginRight) * wp, -((float)Texture.MarginTop) * hp);
-						topRight += new Vector3(-((float)Texture.MarginLeft) * wp, -((float)Texture.MarginTop) * hp);
-						bottomLeft += new Vector3(((float)Texture.MarginRight) * wp, ((float)Texture.MarginBottom) * hp);
-						bottomRight += new Vector3(-((float)Texture.MarginLeft) * wp, ((float)Texture.MarginBottom) * hp);
+						topLeft += new Vector3(Texture.MarginRight * wp, -Texture.MarginTop * hp);
+						topRight += new Vector3(-Texture.MarginLeft * wp, -Texture.MarginTop * hp);
+						bottomLeft += new Vector3(Texture.MarginRight * wp, Texture.MarginBottom * hp);
+						bottomRight += new Vector3(-Texture.MarginLeft * wp, Texture.MarginBottom * hp);
 					}
 					else
 					{
-						topLeft += new Vector3(((float)Texture.MarginLeft) * wp, -((float)Texture.MarginTop) * hp);
-						topRight += new Vector3(-((float)Texture.MarginRight) * wp, -((float)Texture.MarginTop) * hp);
-						bottomLeft += new Vector3(((float)Texture.MarginLeft) * wp, ((float)Texture.MarginBottom) * hp);
-						bottomRight += new Vector3(-((float)Texture.MarginRight) * wp, ((float)Texture.MarginBottom) * hp);
+						topLeft += new Vector3(Texture.MarginLeft * wp, -Texture.MarginTop * hp);
+						topRight += new Vector3(-Texture.MarginRight * wp, -Texture.MarginTop * hp);
+						bottomLeft += new Vector3(Texture.MarginLeft * wp, Texture.MarginBottom * hp);
+						bottomRight += new Vector3(-Texture.MarginRight * wp, Texture.MarginBottom * hp);
 					}
 
 					// Left and right start swapped here and are swapped back after clipping, so
@@ -815,10 +815,10 @@ public class JALRAVEX_Sprite : MonoBehaviour
 						uvOffsetY = 1f / TextureAtlas.TextureImages[0].height;
 					}
 
-					uv[0] = new Vector2(((float)Texture.UVX) + uvOffsetX + (ClipX * Texture.UVW), ((float)Texture.UVY - uvOffsetY) + ((float)Texture.UVH) * ClipHeight);
-					uv[1] = new Vector2(((float)Texture.UVX) - uvOffsetX + ((float)Texture.UVW) * ClipWidth, ((float)Texture.UVY - uvOffsetY) + ((float)Texture.UVH) * ClipHeight);
-					uv[2] = new Vector2(((float)Texture.UVX) + uvOffsetX + (ClipX * Texture.UVW), ((float)Texture.UVY + uvOffsetY) + ClipY * ((float)Texture.UVH));
-					uv[3] = new Vector2(((float)Texture.UVX) - uvOffsetX + ((float)Texture.UVW) * ClipWidth, ((float)Texture.UVY + uvOffsetY) + ClipY * ((float)Texture.UVH));
+					uv[0] = new Vector2(Texture.UVX + uvOffsetX + (ClipX * Texture.UVW), (Texture.UVY - uvOffsetY) + Texture.UVH * ClipHeight);
+					uv[1] = new Vector2(Texture.UVX - uvOffsetX + Texture.UVW * ClipWidth, (Texture.UVY - uvOffsetY) + Texture.UVH * ClipHeight);
+					uv[2] = new Vector2(Texture.UVX + uvOffsetX + (ClipX * Texture.UVW), (Texture.UVY + uvOffsetY) + ClipY * Texture.UVH);
+					uv[3] = new Vector2(Texture.UVX - uvOffsetX + Texture.UVW * ClipWidth, (Texture.UVY + uvOffsetY) + ClipY * Texture.UVH);
 
 					mesh.vertices = vertices;
 					mesh.uv = uv;
