@@ -524,12 +524,12 @@ public class JALRAVEX_Sprite : MonoBehaviour
 		// JALRAVEX_Textures exists in the scene.
 		if (_TextureAtlas == null && _TextureAtlasName != string.Empty)
 		{
-			JALRAVEX_Textures t = FindObjectOfType<JALRAVEX_Textures>();
-			foreach (JALRAVEX_TextureAtlas a in t.TextureAtlases)
+			JALRAVEX_Textures textures = FindObjectOfType<JALRAVEX_Textures>();
+			foreach (JALRAVEX_TextureAtlas atlas in textures.TextureAtlases)
 			{
-				if (a.name == _TextureAtlasName)
+				if (atlas.name == _TextureAtlasName)
 				{
-					_TextureAtlas = a;
+					_TextureAtlas = atlas;
 					break;
 				}
 			}
@@ -543,11 +543,11 @@ public class JALRAVEX_Sprite : MonoBehaviour
 		{
 			if (_TextureAtlas != null)
 			{
-				foreach (JALRAVEX_Texture t in _TextureAtlas.Textures)
+				foreach (JALRAVEX_Texture frame in _TextureAtlas.Textures)
 				{
-					if (t.name == _FrameName)
+					if (frame.name == _FrameName)
 					{
-						_Texture = t;
+						_Texture = frame;
 						break;
 					}
 				}
@@ -588,18 +588,18 @@ public class JALRAVEX_Sprite : MonoBehaviour
 					float yp = Y;
 					float wp = Width;
 					float hp = Height;
-					float xs = transform.localScale.x;
-					float ys = transform.localScale.y;
+					float scaleX = transform.localScale.x;
+					float scaleY = transform.localScale.y;
 					// Only the magnitude of the scale is used; mirroring is done through
 					// FlipHorizontal rather than negative scale.
-					if (xs < 0)
-						xs *= -1;
-					if (ys < 0)
-						ys *= -1;
+					if (scaleX < 0)
+						scaleX *= -1;
+					if (scaleY < 0)
+						scaleY *= -1;
 					if (useScale == false)
 					{
-						xs = 1;
-						ys = 1;
+						scaleX = 1;
+						scaleY = 1;
 					}
 
 					if (UseOriginalSize == true)
@@ -615,8 +615,8 @@ public class JALRAVEX_Sprite : MonoBehaviour
 						{
 							// Moves the origin to the collider's lower-left corner relative to
 							// this transform, then centres on the configured Width and Height.
-							xp = xp * xs + collider.bounds.center.x - collider.bounds.size.x / 2 - transform.position.x;
-							yp = yp * ys + collider.bounds.center.y - collider.bounds.size.y / 2 - transform.position.y;
+							xp = xp * scaleX + collider.bounds.center.x - collider.bounds.size.x / 2 - transform.position.x;
+							yp = yp * scaleY + collider.bounds.center.y - collider.bounds.size.y / 2 - transform.position.y;
 							wp = collider.bounds.size.x * FitScaleX;
 							hp = collider.bounds.size.y * FitScaleY;
 							xp -= ((Width - collider.bounds.size.x) / 2);
@@ -632,13 +632,13 @@ public class JALRAVEX_Sprite : MonoBehaviour
 
 					// Materials are cached per atlas image and shader name, so sprites with the
 					// same atlas page and shader share one material unless IsUnique.
-					Material m = _TextureAtlas.GetShaderMaterial(ShaderName, _TextureName, _Texture);
+					Material material = _TextureAtlas.GetShaderMaterial(ShaderName, _TextureName, _Texture);
 					if (IsUnique && Application.isPlaying)
-						renderer.material = m;
+						renderer.material = material;
 					else
-						renderer.sharedMaterial = m;
-					MeshFilter f = GetComponent<MeshFilter>();
-					Mesh mesh = f.sharedMesh;
+						renderer.sharedMaterial = material;
+					MeshFilter meshFilter = GetComponent<MeshFilter>();
+					Mesh mesh = meshFilter.sharedMesh;
 					if (mesh == null)
 					{
 						mesh = new Mesh();
@@ -671,10 +671,10 @@ public class JALRAVEX_Sprite : MonoBehaviour
 						yp -= (hp);
 					}
 
-					Vector3 topLeft = new Vector3(xp, (yp + (hp / ys)), Z);
-					Vector3 topRight = new Vector3(xp + (wp / xs), (yp + (hp / ys)), Z);
+					Vector3 topLeft = new Vector3(xp, (yp + (hp / scaleY)), Z);
+					Vector3 topRight = new Vector3(xp + (wp / scaleX), (yp + (hp / scaleY)), Z);
 					Vector3 bottomLeft = new Vector3(xp, yp, Z);
-					Vector3 bottomRight = new Vector3(xp + (wp / xs), yp, Z);
+					Vector3 bottomRight = new Vector3(xp + (wp / scaleX), yp, Z);
 
 					// Margins are insets as fractions of the full size; on a flip the left and
 					// right insets trade places.
@@ -829,7 +829,7 @@ public class JALRAVEX_Sprite : MonoBehaviour
 
 					mesh.RecalculateBounds();
 
-					f.sharedMesh = mesh;
+					meshFilter.sharedMesh = mesh;
 
 					changed = false;
 				}
