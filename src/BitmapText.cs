@@ -114,7 +114,7 @@ public class BitmapText : MonoBehaviour
 			Array.Resize(ref vertices, Mathf.CeilToInt(Text.Length / (float)bufferChunk) * bufferChunk * 4);
 		}
 		
-		Vector2 offs = Vector2.zero;
+		Vector2 cursor = Vector2.zero;
 		Vector2 size = Vector2.zero;
 		BitmapFontCharacter lastChar = null;
 		
@@ -173,16 +173,16 @@ public class BitmapText : MonoBehaviour
 				}
 				
 				
-				Vector2 s = fontch.Size * mul;
-				Vector2 off = new Vector2(offs.x, CharHeight) + new Vector2(fontch.Offset.x, -fontch.Offset.y) * mul + Delta;
+				Vector2 glyphSize = fontch.Size * mul;
+				Vector2 topLeft = new Vector2(cursor.x, CharHeight) + new Vector2(fontch.Offset.x, -fontch.Offset.y) * mul + Delta;
 				
 				
 				if (lastChar != null)
 				{
 					if (lastChar.Kernings != null && lastChar.Kernings.Count > ch)
 					{
-						off.x += lastChar.Kernings[ch] * mul * Kerning;
-						offs.x += lastChar.Kernings[ch] * mul * Kerning;
+						topLeft.x += lastChar.Kernings[ch] * mul * Kerning;
+						cursor.x += lastChar.Kernings[ch] * mul * Kerning;
 					}
 				}
 				
@@ -199,10 +199,10 @@ public class BitmapText : MonoBehaviour
                     // texture.
                     fontch.UV1 = new Vector2((fontch.Position.x + fontch.Size.x) / Font.TextureSize.x, 1.0f - (fontch.Position.y + fontch.Size.y) / Font.TextureSize.y);
 				}
-					vertices[i * 4] = new Vector3(off.x, off.y, 0);
-					vertices[i * 4 + 1] = new Vector3(off.x + s.x, off.y, 0);
-					vertices[i * 4 + 2] = new Vector3(off.x, off.y - s.y, 0);
-					vertices[i * 4 + 3] = new Vector3(off.x + s.x, off.y - s.y, 0);
+					vertices[i * 4] = new Vector3(topLeft.x, topLeft.y, 0);
+					vertices[i * 4 + 1] = new Vector3(topLeft.x + glyphSize.x, topLeft.y, 0);
+					vertices[i * 4 + 2] = new Vector3(topLeft.x, topLeft.y - glyphSize.y, 0);
+					vertices[i * 4 + 3] = new Vector3(topLeft.x + glyphSize.x, topLeft.y - glyphSize.y, 0);
 				float idf = i / 40.0f;
 				if (idf > 1.0f)
 				{
@@ -223,7 +223,7 @@ public class BitmapText : MonoBehaviour
 					triangles[i * 6 + 5] = 1 + i * 4;
 				
 				
-				offs.x += (fontch.XAdvance + Font.Padding.left) * mul;
+				cursor.x += (fontch.XAdvance + Font.Padding.left) * mul;
 				
 				lastChar = fontch;
 			}
