@@ -47,15 +47,15 @@ public class Interpolator
 		}
 	}
 	
-	public float GetValueIn(float ntime)
+	public float GetValueIn(float deltaTime)
 	{
 		// A time of 0 means idle or finished, so the current value stands.
 		if(time == 0) return value;
 		
-		float calcphase = phase + ntime / time;
-		if(calcphase > 1) calcphase = 1;
+		float predictedPhase = phase + deltaTime / time;
+		if(predictedPhase > 1) predictedPhase = 1;
 		
-		return start + transition.GetValue(calcphase) * change;
+		return start + transition.GetValue(predictedPhase) * change;
 	}
 	
 	protected bool Added = false;
@@ -72,8 +72,7 @@ public class Interpolator
 		// The updater object is created on first use and then shared by every Interpolator.
 		if(InterpolationUpdater == null)
 		{
-			GameObject obj = new GameObject("InterpolationUpdater");
-			InterpolationUpdater = obj.AddComponent<InterpolationUpdater>();
+			InterpolationUpdater = new GameObject("InterpolationUpdater").AddComponent<InterpolationUpdater>();
 		}
 		
 		InterpolationUpdater.GetComponent<InterpolationUpdater>().Interpolaters.Add(this);
@@ -91,8 +90,7 @@ public class Interpolator
 	{
 		if(InterpolationUpdater == null)
 		{
-			GameObject obj = new GameObject("InterpolationUpdater");
-			InterpolationUpdater = obj.AddComponent<InterpolationUpdater>();
+			InterpolationUpdater = new GameObject("InterpolationUpdater").AddComponent<InterpolationUpdater>();
 		}
 		
 		InterpolationUpdater.GetComponent<InterpolationUpdater>().Interpolaters.Remove(this);
