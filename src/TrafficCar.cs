@@ -97,12 +97,12 @@ public class TrafficCar : MonoBehaviour {
 		}
 		
 		float DTurn = 0;
-		float D = 0;
+		float PathAhead = 0;
 		// Sums the sideways offsets of the path segments that lie within SteeringPredictionLength
 		// ahead; sharper bends give a larger DTurn.
 		for (int i = 0; i < Waypoints-1; i++) {
-			D += Vector3.Distance (NextWaypoints [i].transform.position, NextWaypoints [i + 1].transform.position);
-			if (D < SteeringPredictionLength) {
+			PathAhead += Vector3.Distance (NextWaypoints [i].transform.position, NextWaypoints [i + 1].transform.position);
+			if (PathAhead < SteeringPredictionLength) {
 				Vector3 RelativeToForward = NextWaypoints [i].transform.InverseTransformPoint (new Vector3 (NextWaypoints [i + 1].transform.position.x, NextWaypoints [i].transform.position.y, NextWaypoints [i + 1].transform.position.z));
 				DTurn += Mathf.Abs (RelativeToForward.x);
 			}
@@ -137,24 +137,24 @@ public class TrafficCar : MonoBehaviour {
 			GetNewWaypoint ();
 		}
 		
-		float T = 0;
+		float Throttle = 0;
 		
 		// DTurn 0.3 gives throttle 0.7; 1 or more gives none, so the car slows.
 		if (DTurn < 1f) {
-			T = 1-DTurn;
+			Throttle = 1-DTurn;
 		} else {
-			T = 0;
+			Throttle = 0;
 		}
 		
 		if (Brake) {
-			T = 0;
+			Throttle = 0;
 		}
 		if(Speed < MinSpeed && !Brake) {
-			T = 1;
+			Throttle = 1;
 		}
-		Speed += T * Accleration * Time.deltaTime;
+		Speed += Throttle * Accleration * Time.deltaTime;
 
-		if (T == 0) {
+		if (Throttle == 0) {
 			Speed -= 15 * Time.deltaTime;
 			if(Speed < 0) {Speed = 0;}
 		}
@@ -182,12 +182,12 @@ public class TrafficCar : MonoBehaviour {
 			RearWheels.transform.position = Hit.point + new Vector3 (0, WheelRadius, 0);
 		}
 		
-		Vector3 F = (Quaternion.AngleAxis (Steering * MaxSteering, new Vector3 (0, 1, 0)) * new Vector3 (0, 0, (1 / FrontRearAxis) * SteeringPower * Speed));
+		Vector3 FrontVelocity = (Quaternion.AngleAxis (Steering * MaxSteering, new Vector3 (0, 1, 0)) * new Vector3 (0, 0, (1 / FrontRearAxis) * SteeringPower * Speed));
 		
-		Vector3 FrontMove = FrontWheels.transform.position + ((Body.rotation * new Vector3 (F.x, 0, 0)) * Time.deltaTime);
+		Vector3 FrontPosition = FrontWheels.transform.position + ((Body.rotation * new Vector3 (FrontVelocity.x, 0, 0)) * Time.deltaTime);
 		
-		if (Physics.Raycast (new Vector3 (FrontMove.x, FrontMove.y + 2, FrontMove.z), new Vector3 (0, -1, 0), out Hit, 6, LayerMask)) {
-			FrontMove = Hit.point + new Vector3 (0, WheelRadius, 0);
+		if (Physics.Raycast (new Vector3 (FrontPosition.x, FrontPosition.y + 2, FrontPosition.z), new Vector3 (0, -1, 0), out Hit, 6, LayerMask)) {
+			FrontPosition = Hit.point + new Vector3 (0, WheelRadius, 0);
 		}
 		// A clear probe releases the brake one frame later, after this frame's throttle has used
 		// it.
@@ -202,22 +202,22 @@ public class TrafficCar : MonoBehaviour {
 		float BodyWidth = 1.5f;
 		// Probes run every RayCastEvery+1 frames; Brake holds between them.
 		if (RayCastCounter == RayCastEvery) {
-			Vector3 A = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / 2, 0, -FrontRearAxis/2);
-			Vector3 B = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / -2, 0, -FrontRearAxis/2);
+			Vector3 RightProbe = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / 2, 0, -FrontRearAxis/2);
+			Vector3 LeftProbe = Body.transform.position + Body.transform.rotation * new Vector3(BodyWidth / -2, 0, -FrontRearAxis/2);
 			// The 0.1 keeps the direction non-zero when stopped.
-			Vector3 C = (Body.rotation * new Vector3 (F.x, 0, 0) + Body.rotation * new Vector3(0, 0, Speed + 0.1f)).normalized;
-			if(Physics.Raycast(A, C, out Hit, FrontRearAxis + ColliderTest, CarLayerMask) ||  Physics.Raycast(B, C, out Hit, FrontRearAxis + ColliderTest, CarLayerMask)) {
+			Vector3 ProbeDirection = (Body.rotation * new Vector3 (FrontVelocity.x, 0, 0) + Body.rotation * new Vector3(0, 0, Speed + 0.1f)).normalized;
+			if(Physics.Raycast(RightProbe, ProbeDirection, out Hit, FrontRearAxis + ColliderTest, CarLayerMask) ||  Physics.Raycast(LeftProbe, ProbeDirection, out Hit, FrontRearAxis + ColliderTest, CarLayerMask)) {
 				Brake = true;
 			} else {
-				Debug.DrawLine(A, A + C * (FrontRearAxis + ColliderTest), Color.green, 20);
-				Debug.DrawLine(B, B + C * (FrontRearAxis + ColliderTest), Color.green, 20);
+				Debug.DrawLine(RightProbe, RightProbe + ProbeDirection * (FrontRearAxis + ColliderTest), Color.green, 20);
+				Debug.DrawLine(LeftProbe, LeftProbe + ProbeDirection * (FrontRearAxis + ColliderTest), Color.green, 20);
 				ReleaseBrake = true;
 			}
 		}
 
-		Body.transform.rotation = Quaternion.LookRotation (FrontMove - RearWheels.transform.position);
+		Body.transform.rotation = Quaternion.LookRotation (FrontPosition - RearWheels.transform.position);
 		
-		Body.transform.position = RearWheels.position + (FrontMove - RearWheels.position) * BodyDistance + new Vector3 (0, BodyHeight, 0);
+		Body.transform.position = RearWheels.position + (FrontPosition - RearWheels.position) * BodyDistance + new Vector3 (0, BodyHeight, 0);
 		
 		// Re-placing the front wheels keeps the wheelbase at exactly FrontRearAxis.
 		FrontWheels.transform.position = RearWheels.transform.position + Body.transform.rotation * new Vector3 (0, 0, FrontRearAxis);
