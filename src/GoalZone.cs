@@ -26,8 +26,8 @@ public class GoalZone : MonoBehaviour
 	}
 	
 	public bool IsInside() {
-		var rightArea = true;
-		var wrongArea = true;
+		var rearInside = true;
+		var frontOutside = true;
 		
 		// Parked only when all four wheels are in the trigger; three or five tracked wheels always
 		// fail.
@@ -39,7 +39,7 @@ public class GoalZone : MonoBehaviour
 					
 					if(RearRect.Contains(p)) {
 						Debug.DrawLine(wheel.transform.position, wheel.transform.position + new Vector3(0, 10, 0), Color.red, 0.5F);
-						wrongArea = false;
+						frontOutside = false;
 					} else {
 						Debug.DrawLine(wheel.transform.position, wheel.transform.position + new Vector3(0, 10, 0), Color.green, 0.5F);
 					}
@@ -48,14 +48,14 @@ public class GoalZone : MonoBehaviour
 					
 					if(!RearRect.Contains(p)) {
 						Debug.DrawLine(wheel.transform.position, wheel.transform.position + new Vector3(0, 10, 0), Color.red, 0.5F);
-						rightArea = false;
+						rearInside = false;
 					} else {
 						Debug.DrawLine(wheel.transform.position, wheel.transform.position + new Vector3(0, 10, 0), Color.green, 0.5F);
 					}
 				}
 			}
 			
-			if(rightArea && wrongArea) {
+			if(rearInside && frontOutside) {
 				return true;
 			}
 		}
@@ -69,8 +69,8 @@ public class GoalZone : MonoBehaviour
 	public void Reset() {
 		// Geometry is captured from the collider's current pose; call again after moving or
 		// rotating the zone.
-		Vector3 v = ((BoxCollider)collider).size / 2;
-		RearBounds  = new Bounds(transform.position + transform.rotation * new Vector3(0, 0, (v.z / 2) + 1) + new Vector3(0, v.y, 0), transform.rotation * new Vector3((v.x * 2)+1, 0, v.z + 1) + new Vector3(0, v.y * 2, 0));
+		Vector3 halfSize = ((BoxCollider)collider).size / 2;
+		RearBounds  = new Bounds(transform.position + transform.rotation * new Vector3(0, 0, (halfSize.z / 2) + 1) + new Vector3(0, halfSize.y, 0), transform.rotation * new Vector3((halfSize.x * 2)+1, 0, halfSize.z + 1) + new Vector3(0, halfSize.y * 2, 0));
 		RearRect = new Rect(RearBounds.min.x, RearBounds.min.z, RearBounds.size.x, RearBounds.size.z);
 		// A rotated size can come out negative, and Contains then matches no point, so flip to
 		// positive width and height.
