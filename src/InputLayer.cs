@@ -25,15 +25,15 @@ public class InputLayer : MonoBehaviour
         }
         // Waits for the next slot pressed past 0.9; a slot already bound to another name is
         // ignored and the wait re-armed, so duplicates never bind.
-        inputManager.NextInput((a) =>
+        inputManager.NextInput((slot) =>
         {
-            if (!alreadyMapped.Contains(a))
+            if (!alreadyMapped.Contains(slot))
             {
-                Debug.Log(name + " _ " + a);
+                Debug.Log(name + " _ " + slot);
                 // Dictionary.Add throws if this name was already mapped, so each name can be added
                 // once.
-                mapping.Add(name, a);
-                alreadyMapped.Add(a);
+                mapping.Add(name, slot);
+                alreadyMapped.Add(slot);
                 callback();
             }
             else
