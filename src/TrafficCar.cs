@@ -18,14 +18,14 @@ public class TrafficCar : MonoBehaviour {
 
 	protected float Speed = 0f;
 	protected float Steering = 0f;
-	protected float Wheels = 0f;
+	protected float WheelAngle = 0f;
 
 	protected float FrontRearAxis = 0f;
 	protected float BodyHeight = 0f;
 
 	public TrafficWaypoint currentWaypoint;
 	public System.Collections.Generic.List<TrafficWaypoint> NextWaypoints = new System.Collections.Generic.List<TrafficWaypoint>();
-	protected int Waypoints = 5;
+	protected int WaypointCount = 5;
 
 	protected int LayerMask = 1 << 10;
 	protected float BodyDistance = 0f;
@@ -46,7 +46,7 @@ public class TrafficCar : MonoBehaviour {
 		if (FrontRearAxis == 0) {
 			FrontRearAxis = Vector3.Distance (FrontWheels.localPosition, RearWheels.localPosition);
 			BodyHeight = Body.transform.localPosition.y - FrontWheels.transform.localPosition.y;
-			for (int i = 0; i < Waypoints; i++) {
+			for (int i = 0; i < WaypointCount; i++) {
 				GetNewWaypoint();
 			}
 			// Body position as a fraction of the axle from the rear wheels; e.g. body 1.0 behind,
@@ -78,13 +78,13 @@ public class TrafficCar : MonoBehaviour {
 
 		currentWaypoint = w;
 		NextWaypoints = new System.Collections.Generic.List<TrafficWaypoint>();
-		for (int i = 0; i < Waypoints; i++) {
+		for (int i = 0; i < WaypointCount; i++) {
 			GetNewWaypoint ();
 		}
 		RearWheels.transform.position = w.transform.position;
 		FrontWheels.transform.position = w.transform.position;
 		Body.transform.position = w.transform.position;
-		// Needs at least two queued waypoints, so Waypoints must stay at two or more.
+		// Needs at least two queued waypoints, so WaypointCount must stay at two or more.
 		Body.transform.rotation = Quaternion.LookRotation (NextWaypoints [0].transform.position - NextWaypoints [1].transform.position);
 		Steering = 0;
 		Speed = 0;
@@ -100,7 +100,7 @@ public class TrafficCar : MonoBehaviour {
 		float PathAhead = 0;
 		// Sums the sideways offsets of the path segments that lie within SteeringPredictionLength
 		// ahead; sharper bends give a larger DTurn.
-		for (int i = 0; i < Waypoints-1; i++) {
+		for (int i = 0; i < WaypointCount-1; i++) {
 			PathAhead += Vector3.Distance (NextWaypoints [i].transform.position, NextWaypoints [i + 1].transform.position);
 			if (PathAhead < SteeringPredictionLength) {
 				Vector3 RelativeToForward = NextWaypoints [i].transform.InverseTransformPoint (new Vector3 (NextWaypoints [i + 1].transform.position.x, NextWaypoints [i].transform.position.y, NextWaypoints [i + 1].transform.position.z));
@@ -131,7 +131,7 @@ public class TrafficCar : MonoBehaviour {
 			}
 		}
 		
-		// Popping and refilling keeps the queue at Waypoints entries.
+		// Popping and refilling keeps the queue at WaypointCount entries.
 		if (Relative.magnitude < 2) {
 			NextWaypoints.RemoveAt (0);
 			GetNewWaypoint ();
@@ -166,10 +166,10 @@ public class TrafficCar : MonoBehaviour {
 		
 		foreach (Transform t in SteeringWheels) {
 		
-			t.localRotation = Quaternion.AngleAxis(Steering * MaxSteering, new Vector3(0, 1, 0)) * Quaternion.AngleAxis(Wheels, new Vector3(-1,0,0));
+			t.localRotation = Quaternion.AngleAxis(Steering * MaxSteering, new Vector3(0, 1, 0)) * Quaternion.AngleAxis(WheelAngle, new Vector3(-1,0,0));
 		}
 		
-		Wheels += Speed * Time.deltaTime;
+		WheelAngle += Speed * Time.deltaTime;
 		
 		Vector3 RearMove = Body.transform.rotation * new Vector3(0, 0, Speed) * Time.deltaTime;
 		RearWheels.transform.position += RearMove;
@@ -222,7 +222,7 @@ public class TrafficCar : MonoBehaviour {
 		// Re-placing the front wheels keeps the wheelbase at exactly FrontRearAxis.
 		FrontWheels.transform.position = RearWheels.transform.position + Body.transform.rotation * new Vector3 (0, 0, FrontRearAxis);
 		
-		RearWheels.localRotation = Body.transform.rotation * Quaternion.AngleAxis(Wheels, new Vector3(1,0,0));
+		RearWheels.localRotation = Body.transform.rotation * Quaternion.AngleAxis(WheelAngle, new Vector3(1,0,0));
 		FrontWheels.localRotation = Body.transform.rotation;
 
 		if (RayCastCounter == RayCastEvery) {
