@@ -71,16 +71,16 @@ public class NewMainMenu : MonoBehaviour {
 	/// </summary>
 	public static string AddPoints(int number)
 	{
-		string instr = number.ToString() + string.Empty;
-		string outstr = string.Empty;
+		string digits = number.ToString() + string.Empty;
+		string grouped = string.Empty;
 		
 		int i = 0;		
-		for (i = instr.Length - 3; i > 0; i -= 3)
+		for (i = digits.Length - 3; i > 0; i -= 3)
 		{
-			outstr = "." + instr.Substring(i, 3) + outstr;
+			grouped = "." + digits.Substring(i, 3) + grouped;
 		}
-		outstr = instr.Substring(0, 3 + i) + outstr;
-		return outstr;
+		grouped = digits.Substring(0, 3 + i) + grouped;
+		return grouped;
 	}
 		
 	protected float updateMoneyTimer = 0.0f;
@@ -116,7 +116,7 @@ public class NewMainMenu : MonoBehaviour {
 	/// Store callback for a completed market purchase. If the shop screen (10) is open, Back()
 	/// returns to the screen that was open before it.
 	/// </summary>
-	private void ItemPurchased (PurchasableVirtualItem i, string payload, Dictionary<string, string> extra)
+	private void ItemPurchased (PurchasableVirtualItem item, string payload, Dictionary<string, string> extra)
 	{		
 		PlayerData.BoughtItem();			
 		if (CurrentScreen == 10) Back();
@@ -1086,11 +1086,11 @@ public class NewMainMenu : MonoBehaviour {
 				// Music volume rises together with the intro.
 				MusicPhase = StartPhase;
 				
-				float BPhase = (StartPhase - 0.5f) * 1.0f;
-				if (BPhase > 1.0f) BPhase = 1.0f;
+				float logoPhase = (StartPhase - 0.5f) * 1.0f;
+				if (logoPhase > 1.0f) logoPhase = 1.0f;
 				
 				Background.renderer.material.SetColor("_Color", new Color(1,1,1, 1.0f - (StartPhase - 0.5f) * 0.5f));
-				Logo.transform.localPosition = new Vector3(Logo.transform.localPosition.x, 1.0f - 0.556f * Transition.BOUNCE_EASEOUT.GetValue(BPhase), Logo.transform.localPosition.z);
+				Logo.transform.localPosition = new Vector3(Logo.transform.localPosition.x, 1.0f - 0.556f * Transition.BOUNCE_EASEOUT.GetValue(logoPhase), Logo.transform.localPosition.z);
 				
 				
 				if (StartPhase > 1.0f)
