@@ -50,23 +50,23 @@ public class LevelPhoto : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// num is the 0-based index into LevelData.Levels, and is also passed as-is to the PlayerData
+	/// level is the 0-based index into LevelData.Levels, and is also passed as-is to the PlayerData
 	/// getters.
 	/// </summary>
-	public void SetLevel(int num)
+	public void SetLevel(int level)
 	{
-		LevelNum = num;
-		if(PlayerData.GetStars() >= LevelData.Levels[num].NeededStars)
+		LevelNum = level;
+		if(PlayerData.GetStars() >= LevelData.Levels[level].NeededStars)
 		{
 			TrophyBackground.enabled = true;
-			Trophy.enabled = PlayerData.GetTrophy(num);
-			Star1.enabled = (PlayerData.GetLevelStars(num) > 0);
-			Star2.enabled = (PlayerData.GetLevelStars(num) > 1);
-			Star3.enabled = (PlayerData.GetLevelStars(num) > 2);
+			Trophy.enabled = PlayerData.GetTrophy(level);
+			Star1.enabled = (PlayerData.GetLevelStars(level) > 0);
+			Star2.enabled = (PlayerData.GetLevelStars(level) > 1);
+			Star3.enabled = (PlayerData.GetLevelStars(level) > 2);
 			
-			if(PlayerData.GetLevelTime(num) > 0)
+			if(PlayerData.GetLevelTime(level) > 0)
 			{
-				Time.Text = ParseTime(PlayerData.GetLevelTime(num));
+				Time.Text = ParseTime(PlayerData.GetLevelTime(level));
 			}
 			else
 			{
@@ -104,18 +104,18 @@ public class LevelPhoto : MonoBehaviour {
 			LockedBackground.enabled = true;
 			LockedSymbol.enabled = true;
 			NeededStars.renderer.enabled = true;
-			NeededStars.Text = LevelData.Levels[num].NeededStars + "";
+			NeededStars.Text = LevelData.Levels[level].NeededStars + "";
 			
 			collider.enabled = false;
 			Selectable = false;
 		}
 		
 		// Sprite names count from 1 and use two digits, so index 0 becomes "Level01.png".
-		num += 1;
+		level += 1;
 		
-		string lvlText = num + "";
+		string lvlText = level + "";
 		
-		if(num < 10)
+		if(level < 10)
 		{
 			lvlText = "0" + lvlText; 
 		}
@@ -126,7 +126,7 @@ public class LevelPhoto : MonoBehaviour {
 	public static string ParseTime(int time)
 	{
 		int Minutes = Mathf.FloorToInt(time / 60);
-		int Seconds = (int)time - Minutes * 60;
+		int Seconds = time - Minutes * 60;
 		
 		string MinutesText = Minutes + "";
 		string SecondsText = Seconds + "";
