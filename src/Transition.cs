@@ -30,8 +30,8 @@ public class Transition
 	
 	protected AnimationCurve Curve;
 	
-	public int Type = 0;
-	public int Ease = 0;
+	public int Type = TYPE_LINEAR;
+	public int Ease = EASEIN;
 	
 	public Transition(int type, int ease = EASEIN)
 	{
@@ -131,13 +131,11 @@ public class Transition
 					value = Mathf.Pow(value, 2) * ((1.618f + 1) * value - 1.618f);
 					break;
 				case Transition.TYPE_ELASTIC:
-					float a = 2;
-					
 					float s = value - 1;
 					value = s;
 					// At 1, s is 0, so the result is 2^0 * cos(0) = 1. Smaller inputs oscillate
 					// with decaying amplitude.
-					value = Mathf.Pow(a, 10 * (s)) * Mathf.Cos(20 * value * Mathf.PI * 1 / (3));
+					value = Mathf.Pow(2, 10 * (s)) * Mathf.Cos(20 * value * Mathf.PI * 1 / (3));
 					break;
 				case Transition.TYPE_QUAD:
 					value = Mathf.Pow(value, 2);
@@ -152,7 +150,7 @@ public class Transition
 					value = Mathf.Pow(value, 5);
 					break;
 				case Transition.TYPE_BOUNCE:
-					float bn = 0;
+					float bounce = 0;
 					float n = 0;
 					float d = 1;
 					// Each pass moves to the next band by adding d to n and halving d. The first
@@ -162,13 +160,13 @@ public class Transition
 						if( value >= (7 - 4 *n)/11 )
 						{
 							// At 1, n = 0 and d = 1, so the result is 1 - ((11 - 11) / 4)² = 1.
-							bn = d * d - Mathf.Pow(( 11 - 6 * n - 11 *value)/4,2);
+							bounce = d * d - Mathf.Pow(( 11 - 6 * n - 11 *value)/4,2);
 							break;
 						}
 						n += d;
 						d /= 2;
 					}
-					value = bn;
+					value = bounce;
 					break;
 			}
 
