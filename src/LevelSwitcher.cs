@@ -26,51 +26,49 @@ public class LevelSwitcher : MonoBehaviour {
 
 	protected float LoaderAlpha = 1;
 
-	public static void LoadLevel(int num) {
-		Instance.SwitchLevel(num);
+	public static void LoadLevel(int level) {
+		Instance.SwitchLevel(level);
 	}
 
 	void Start() {
 		Instance = this;
-		foreach (GameObject o in Levels) {
-			o.SetActive(false);
+		foreach (GameObject level in Levels) {
+			level.SetActive(false);
 		}
 		DoSwitchLevel(CurrentLevel);
 		
 	}
 
-	public void SwitchLevel(int num) {
-		LevelLoader.Instance.LoadLevel(num);
+	public void SwitchLevel(int level) {
+		LevelLoader.Instance.LoadLevel(level);
 	}
 
 	void ChangeLight() {
 		// Maps the level to an angle from -45 to 45 that repeats every 30 levels; level 0 gives 0
 		// and level 15 gives -45.
-		float x = -45 + ((((float)CurrentLevel) / 30f + 0.5f) % 1f) * 90;
-		// Light is brightest at x = 0 and dims toward ±45, held between 0.5 and 0.7.
-		float intensity = Mathf.Clamp(0.2f + ((45 - Mathf.Sqrt(Mathf.Pow(x, 2))) / 45) / 1.4f, 0.5f, 0.7f);
+		float angle = -45 + ((CurrentLevel / 30f + 0.5f) % 1f) * 90;
+		// Light is brightest at angle 0 and dims toward ±45, held between 0.5 and 0.7.
+		float intensity = Mathf.Clamp(0.2f + ((45 - Mathf.Sqrt(Mathf.Pow(angle, 2))) / 45) / 1.4f, 0.5f, 0.7f);
 		float r = Mathf.Clamp(intensity * 1.75f, 0.6f, 1f);
 		float g = Mathf.Clamp(intensity * 1.4f, 0.3f, 1f);
 		float b = Mathf.Clamp(intensity * 1.0f, 0.2f, 1f);
-		float y = x * 1.2f;
-		DirectionalLight.transform.rotation = Quaternion.AngleAxis(90f + y, new Vector3(1, 0, 0)) * Quaternion.AngleAxis(30, new Vector3(0, 1, 0));
+		DirectionalLight.transform.rotation = Quaternion.AngleAxis(90f + angle * 1.2f, new Vector3(1, 0, 0)) * Quaternion.AngleAxis(30, new Vector3(0, 1, 0));
 
-		Color c;
-		c = new Color(r, g, b);
-		DirectionalLight.color = c;
+		Color lightColor = new Color(r, g, b);
+		DirectionalLight.color = lightColor;
 		DirectionalLight.intensity = intensity;
-		RenderSettings.fogColor = c;
-		Camera.backgroundColor = c;
+		RenderSettings.fogColor = lightColor;
+		Camera.backgroundColor = lightColor;
 	}
 
-	public void DoSwitchLevel(int num) {
+	public void DoSwitchLevel(int level) {
 		// The first call has nothing active to hide, since Start already disabled every level.
 		if (LevelLoaded) Levels[CurrentLevel].SetActive(false);
-		CurrentLevel = num;
+		CurrentLevel = level;
         this.ChangeLight();
-		Levels[num].SetActive(true);
-		LevelComponent comp = Levels[num].GetComponent<LevelComponent>();
-		MainGameObject.LevelNum = num;
+		Levels[level].SetActive(true);
+		LevelComponent comp = Levels[level].GetComponent<LevelComponent>();
+		MainGameObject.LevelNum = level;
 		comp.ResetLevel();
 		MainGameObject.StartLevel();
 		Medal.Instance.CanShow = false;
