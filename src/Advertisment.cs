@@ -103,9 +103,9 @@ public class Advertisment {
 	}
 
 	//Failed to receive ad
-	private static void FailedAdmob(string a)
+	private static void FailedAdmob(string error)
 	{
-		GUITEXT = a;
+		GUITEXT = error;
 		
 		// On a failed load the callback still fires, so the game does not wait on an ad that will
 		// never arrive.
