@@ -22,16 +22,16 @@ public class UpgradeLine : MonoBehaviour {
 		Screen.ShowConfirmation(this);
 	}
 	
-	public void UpdateValues(int num) {
-		Upgrade1.enabled = num > 0;
-		Upgrade2.enabled = num > 1;
-		Upgrade3.enabled = num > 2;
-		Upgrade4.enabled = num > 3;
+	public void UpdateValues(int level) {
+		Upgrade1.enabled = level > 0;
+		Upgrade2.enabled = level > 1;
+		Upgrade3.enabled = level > 2;
+		Upgrade4.enabled = level > 3;
 		
 		// With four upgrades there is no next price, so the button is hidden and cannot be
 		// clicked.
-		if (num < 4) {
-			int price = UpgradeScreen.Prices[num];
+		if (level < 4) {
+			int price = UpgradeScreen.Prices[level];
 			
 			// Windows builds use PlayerData money; other platforms use the Soomla cash balance.
 			if (Application.platform != RuntimePlatform.WindowsPlayer && Application.platform != RuntimePlatform.WindowsEditor) {
@@ -53,7 +53,7 @@ public class UpgradeLine : MonoBehaviour {
 				}
 			}
 			
-			UpgradePrice.Text = NewMainMenu.AddPoints(UpgradeScreen.Prices[num]) + "$";
+			UpgradePrice.Text = NewMainMenu.AddPoints(UpgradeScreen.Prices[level]) + "$";
 			UpgradeButton.renderer.enabled = true;
 		} else {
 			UpgradeButton.renderer.enabled = false;
