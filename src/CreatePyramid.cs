@@ -27,7 +27,7 @@ public class CreatePyramid : MonoBehaviour
 				{
 					// Each layer is one cell higher and shifted half a cell, so it sits centred on
 					// the layer below.
-					GameObject b = (GameObject)Instantiate(prefab, transform.position + new Vector3(add * sizeX * 0.5f + x * sizeX, add * sizeY, add * sizeZ * 0.5f + y * sizeZ), Quaternion.identity);
+					GameObject box = (GameObject)Instantiate(prefab, transform.position + new Vector3(add * sizeX * 0.5f + x * sizeX, add * sizeY, add * sizeZ * 0.5f + y * sizeZ), Quaternion.identity);
 				}
 			}
 			
