@@ -115,15 +115,15 @@ public class NewPauseMenu : MonoBehaviour {
 	/// the loop, i is in the range -2 to 0, so 3+i is the length of the leading group.
 	/// </summary>
 	public static string AddPoints(int number){
-		string num = number+"";
-		string numPoints = string.Empty;
+		string digits = number+"";
+		string grouped = string.Empty;
 		int i = 0;
-		i = num.Length-3;
+		i = digits.Length-3;
 		for(;i>0;i-=3){
-			numPoints = "."+num.Substring(i,3)+numPoints;
+			grouped = "."+digits.Substring(i,3)+grouped;
 		}
-		numPoints = num.Substring(0,3+i)+numPoints;
-		return numPoints;
+		grouped = digits.Substring(0,3+i)+grouped;
+		return grouped;
 	}
 	
 	public void ShowMenu(){
@@ -264,9 +264,9 @@ public class NewPauseMenu : MonoBehaviour {
         // Children named "XButton" are stored under the key "X". The keys looked up below must
         // exist, or the lookup throws.
         for (int i = 0; i < transform.childCount; i++) {
-            Transform b = transform.GetChild(i);
-            if (b.GetComponent<Button>() != null&&b.name.EndsWith("Button")) {
-                Buttons.Add(b.name.Substring(0, b.name.Length - 6), b.GetComponent<Button>());
+            Transform child = transform.GetChild(i);
+            if (child.GetComponent<Button>() != null&&child.name.EndsWith("Button")) {
+                Buttons.Add(child.name.Substring(0, child.name.Length - 6), child.GetComponent<Button>());
             }
         }
         
@@ -436,7 +436,7 @@ public class NewPauseMenu : MonoBehaviour {
 			Time.timeScale = 0;
 			CountdownTimer -= Time.unscaledDeltaTime;
 			// Capped at 3 because the timer starts at 3.3, which would otherwise show 4.
-			int cnt = (int)Mathf.Min(Mathf.CeilToInt(CountdownTimer),3);
+			int cnt = Mathf.Min(Mathf.CeilToInt(CountdownTimer),3);
 			if(LastCountdownNumber!=cnt){
 				Countdown.Text = ""+cnt;
 				if(cnt!=0){
