@@ -46,9 +46,9 @@ public class PlayerData {
 	{
 		PlayerPrefs.SetFloat("MusicVolume",volume);
 	}
-	public static void SetInputConcept(int num)
+	public static void SetInputConcept(int concept)
 	{
-		PlayerPrefs.SetInt("InputConcept",num);
+		PlayerPrefs.SetInt("InputConcept",concept);
 	}
 	
 	public static void SetMedal(string Name, int Level)
@@ -107,13 +107,13 @@ public class PlayerData {
 	}
 	public static int GetStars()
 	{
-		int num=0;
+		int total=0;
 		// Only level IDs 0 to 98 count towards the total.
 		for (int i=0; i<99; i++)
 		{
-			num += PlayerData.GetLevelStars(i);
+			total += PlayerData.GetLevelStars(i);
 		}
-		return num;
+		return total;
 	}
 	//Achievement
 	public static void SetAchievementData(string AchievementName, float data)
@@ -195,15 +195,15 @@ public class PlayerData {
 	//Colors
 	public static Color GetBusPrimaryColor(int busID)
 	{
-		string s = PlayerPrefs.GetString(busID+"_pColor",string.Empty);
+		string stored = PlayerPrefs.GetString(busID+"_pColor",string.Empty);
 		// The default is read before the stored string is checked, so an out-of-range bus ID
 		// throws either way.
-		Color c=StandardPrimaryColors[busID];
-		if (s!=string.Empty)
+		Color color=StandardPrimaryColors[busID];
+		if (stored!=string.Empty)
 		{
-			c = ParseColor(s);
+			color = ParseColor(stored);
 		}
-		return c;
+		return color;
 	}
 	public static void SetBusPrimaryColor(int busID, Color c)
 	{
@@ -211,13 +211,13 @@ public class PlayerData {
 	}
 	public static Color GetBusSecondaryColor(int busID)
 	{
-		string s = PlayerPrefs.GetString(busID+"_sColor",string.Empty);
-		Color c=StandardSecondaryColors[busID];
-		if (s!=string.Empty)
+		string stored = PlayerPrefs.GetString(busID+"_sColor",string.Empty);
+		Color color=StandardSecondaryColors[busID];
+		if (stored!=string.Empty)
 		{
-			c = ParseColor(s);
+			color = ParseColor(stored);
 		}
-		return c;
+		return color;
 	}
 	public static void SetBusSecondaryColor(int busID, Color c)
 	{
@@ -225,13 +225,13 @@ public class PlayerData {
 	}
 	public static Color GetBusThirdColor(int busID)
 	{
-		string s = PlayerPrefs.GetString(busID+"_tColor",string.Empty);
-		Color c=StandardThirdColors[busID];
-		if (s!=string.Empty)
+		string stored = PlayerPrefs.GetString(busID+"_tColor",string.Empty);
+		Color color=StandardThirdColors[busID];
+		if (stored!=string.Empty)
 		{
-			c = ParseColor(s);
+			color = ParseColor(stored);
 		}
-		return c;
+		return color;
 	}
 	public static void SetBusThirdColor(int busID, Color c)
 	{
@@ -241,9 +241,9 @@ public class PlayerData {
 	{
 		return PlayerPrefs.GetInt(BusID+"_wheels",0);
 	}
-	public static void SetWheels(int BusID, int color)
+	public static void SetWheels(int BusID, int wheels)
 	{
-		PlayerPrefs.SetInt(BusID+"_wheels",color);
+		PlayerPrefs.SetInt(BusID+"_wheels",wheels);
 	}
 	
 	//Upgrades
@@ -289,13 +289,13 @@ public class PlayerData {
 	{
 		return PlayerPrefs.GetInt("S_AST",0)==1;
 	}
-	public static void SetInputAutoAccelerate(bool a)
+	public static void SetInputAutoAccelerate(bool enabled)
 	{
-		PlayerPrefs.SetInt("S_AA",a?1:0);
+		PlayerPrefs.SetInt("S_AA",enabled?1:0);
 	}
-	public static void SetInputAlwaysShowTouch(bool a)
+	public static void SetInputAlwaysShowTouch(bool enabled)
 	{
-		PlayerPrefs.SetInt("S_AST",a?1:0);
+		PlayerPrefs.SetInt("S_AST",enabled?1:0);
 	}
 	
 	//Private
@@ -303,10 +303,10 @@ public class PlayerData {
 	{
 		// Expects "r,g,b" as integers from 0 to 255. A malformed string throws, and alpha is
 		// always 1.
-		string[] cString = s.Split(new string[]{","},System.StringSplitOptions.None);
-		int r = int.Parse(cString[0]);
-		int g = int.Parse(cString[1]);
-		int b = int.Parse(cString[2]);
+		string[] parts = s.Split(new string[]{","},System.StringSplitOptions.None);
+		int r = int.Parse(parts[0]);
+		int g = int.Parse(parts[1]);
+		int b = int.Parse(parts[2]);
 		return new Color(r/255f,g/255f,b/255f,1);
 	}
 	protected static string ParseColorToString(Color c)
