@@ -83,10 +83,10 @@ public class LevelPanel : MonoBehaviour
 	
 	void LevelClicked(object data)
 	{
-		int Stars = PlayerData.GetStars();
+		int totalStars = PlayerData.GetStars();
 		// A locked level cannot be selected, so selectedLevel only ever points at an unlocked
 		// slot.
-		if(Stars >= LevelData.Levels[(int)data + startLevel].NeededStars)
+		if(totalStars >= LevelData.Levels[(int)data + startLevel].NeededStars)
 		{
 			selectedLevel = (int)data;
 		}
@@ -97,7 +97,7 @@ public class LevelPanel : MonoBehaviour
 		// Integer division already truncates, so for time 125 this gives 2 minutes and 5 seconds,
 		// shown as "02:05".
 		int Minutes = Mathf.FloorToInt(time / 60);
-		int Seconds = (int)time - Minutes * 60;
+		int Seconds = time - Minutes * 60;
 		
 		string MinutesText = Minutes + "";
 		string SecondsText = Seconds + "";
@@ -107,12 +107,12 @@ public class LevelPanel : MonoBehaviour
 		return MinutesText + ":" + SecondsText;
 	}
 	
-	public void SetStart(int ss)
+	public void SetStart(int firstLevel)
 	{
 		// Clears any selection so the highlight of the previous page fades out.
 		selectedLevel = -1;
-		startLevel = ss;
-		int Stars = PlayerData.GetStars();
+		startLevel = firstLevel;
+		int totalStars = PlayerData.GetStars();
 		for(int l = 0; l < Levels.Length; l++)
 		{
 			Alphas[l] = 0;
@@ -130,10 +130,10 @@ public class LevelPanel : MonoBehaviour
 			this.Stars[l * 3 + 1].enabled = LevelStars > 1;
 			this.Stars[l * 3 + 2].enabled = LevelStars > 2;
 			
-			string lt= (startLevel + l + 1) + "";
-			if(lt.Length == 1){lt = "0" + lt;};
+			string levelNumText= (startLevel + l + 1) + "";
+			if(levelNumText.Length == 1){levelNumText = "0" + levelNumText;};
 			
-			LevelNums[l].Text = lt;
+			LevelNums[l].Text = levelNumText;
 			
 			int LevelTime = PlayerData.GetLevelTime(l + startLevel);
 			// Zero means no recorded time and shows a placeholder.
@@ -154,11 +154,11 @@ public class LevelPanel : MonoBehaviour
 				Foregrounds[l].renderer.enabled = false;
 				Levels[l].gameObject.SetActive(true);
 				
-				Backgrounds[l].enabled = (Stars < LevelData.Levels[l + startLevel].NeededStars);
-				Locked[l].enabled = (Stars < LevelData.Levels[l + startLevel].NeededStars);
-				LockedText[l].renderer.enabled = (Stars < LevelData.Levels[l + startLevel].NeededStars);
+				Backgrounds[l].enabled = (totalStars < LevelData.Levels[l + startLevel].NeededStars);
+				Locked[l].enabled = (totalStars < LevelData.Levels[l + startLevel].NeededStars);
+				LockedText[l].renderer.enabled = (totalStars < LevelData.Levels[l + startLevel].NeededStars);
 				
-				if(Stars < LevelData.Levels[l + startLevel].NeededStars)
+				if(totalStars < LevelData.Levels[l + startLevel].NeededStars)
 				{
 					// Only the locked branch sets the tint; unlocked slots keep whatever colour
 					// the material already had.
