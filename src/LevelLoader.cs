@@ -91,7 +91,7 @@ public class LevelLoader : MonoBehaviour {
 		/// Switches level inside the current scene, so no AsyncOperation is started; Update calls
 		/// LevelSwitcher once the screen is covered.
 		/// </summary>
-		public void LoadLevel(int num) {
+		public void LoadLevel(int levelNum) {
 			if (Application.platform != RuntimePlatform.WindowsPlayer) {
 				Soomla.Store.SoomlaStore.StopIabServiceInBg();
 			}
@@ -99,7 +99,7 @@ public class LevelLoader : MonoBehaviour {
 			IsLoading = true;
 			NeedAd = true;
 			loadingLevel = true;
-			loadingLevelNum = num;
+			loadingLevelNum = levelNum;
 			FromGame = true;
 			ShowLoadingScreen = true;
 		}
@@ -201,14 +201,14 @@ public class LevelLoader : MonoBehaviour {
 				}
 			}
 			// The background fades over the first half of Phase and the loader over the second, so
-			// at Phase 0.75 a is 1 and b is 0.5.
-			float a = Mathf.Clamp(Phase * 2, 0, 1f);
-			float b = Mathf.Clamp((Phase-0.5f) * 2f, 0, 1f);
-			Background.renderer.material.SetColor("_Color", new Color(0,0,0, a));
-			Loader.renderer.material.SetColor("_Color", new Color(1,1,1, b));
+			// at Phase 0.75 backgroundAlpha is 1 and loaderAlpha is 0.5.
+			float backgroundAlpha = Mathf.Clamp(Phase * 2, 0, 1f);
+			float loaderAlpha = Mathf.Clamp((Phase-0.5f) * 2f, 0, 1f);
+			Background.renderer.material.SetColor("_Color", new Color(0,0,0, backgroundAlpha));
+			Loader.renderer.material.SetColor("_Color", new Color(1,1,1, loaderAlpha));
 			if (!FromGame) {
-				LoaderTitle.renderer.material.SetColor("_Color", new Color(1,1,1, b));
-				LoaderText.renderer.material.SetColor("_Color", new Color(1,1,1, b));
+				LoaderTitle.renderer.material.SetColor("_Color", new Color(1,1,1, loaderAlpha));
+				LoaderText.renderer.material.SetColor("_Color", new Color(1,1,1, loaderAlpha));
 			}
 			Rotation -= Time.unscaledDeltaTime * 60f;
 			Loader.transform.localRotation = Quaternion.AngleAxis(Rotation, new Vector3(0f, 0f, 1f));
