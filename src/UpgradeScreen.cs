@@ -103,21 +103,21 @@ public class UpgradeScreen : MonoBehaviour {
 		if (NewMainMenu.Instance.CurrentScreen != 3) return;
 		
 		string upgrade = string.Empty;
-		int num = 0;
+		int owned = 0;
 		
 		// The line must be one of the four fields; otherwise the upgrade name stays empty and the
 		// price is Prices[0].
-		if (line == Engine) { upgrade = "Engine"; num = PlayerData.GetEngineUpgrades(BusID); }
-		if (line == Suspension) { upgrade = "Suspension"; num = PlayerData.GetSuspensionUpgrades(BusID); }
-		if (line == Brakes) { upgrade = "Brakes"; num = PlayerData.GetBrakeUpgrades(BusID); }
-		if (line == Resistance) { upgrade = "Resistance"; num = PlayerData.GetResistanceUpgrades(BusID); }
+		if (line == Engine) { upgrade = "Engine"; owned = PlayerData.GetEngineUpgrades(BusID); }
+		if (line == Suspension) { upgrade = "Suspension"; owned = PlayerData.GetSuspensionUpgrades(BusID); }
+		if (line == Brakes) { upgrade = "Brakes"; owned = PlayerData.GetBrakeUpgrades(BusID); }
+		if (line == Resistance) { upgrade = "Resistance"; owned = PlayerData.GetResistanceUpgrades(BusID); }
 		
 		CurrentUpgrade = upgrade;
 		// Price is fixed now, so Accept charges what the dialog showed.
-		CurrentPrice = Prices[num];
+		CurrentPrice = Prices[owned];
 		
 		Confirmation_TitleText.Text = LanguageTable.GetText("Upgrades.Confirmation.Title").Replace("$1", LanguageTable.GetText("Upgrades.Confirmation." + upgrade));
-		Confirmation_PriceText.Text = LanguageTable.GetText("Upgrades.Confirmation.Price") + NewMainMenu.AddPoints(Prices[num]) + "$";
+		Confirmation_PriceText.Text = LanguageTable.GetText("Upgrades.Confirmation.Price") + NewMainMenu.AddPoints(Prices[owned]) + "$";
 		
 		ConfirmationDialog.SetActive(true);
 		Overview.SetActive(false);
