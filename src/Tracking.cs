@@ -30,13 +30,13 @@ public class Tracking : MonoBehaviour
 		public float low;
 	}
 
-	public static void EndApplication ( PerformanceData PerformanceData )
+	public static void EndApplication ( PerformanceData performanceData )
 	{
 		Initialize();
 		// Initialize runs again inside LogEvent; the flag keeps it to a single start.
 		Dictionary<string, object> dict = new Dictionary<string, object>
 		{
-			{"performance.average", PerformanceData.average},
+			{"performance.average", performanceData.average},
 			{"currentLevel", Application.loadedLevelName},
 			{"bus.inputConcept", PlayerData.GetInputConcept()}
 		};
