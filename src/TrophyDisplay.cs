@@ -43,10 +43,10 @@ public class TrophyDisplay : MonoBehaviour {
 	
 	public void Show() {
 		// One-based level number padded to two digits, e.g. level index 4 shows "05".
-		string num = MainGame.Instance.LevelNum + 1 + string.Empty;
-		if (num.Length == 1) num = "0" + num;
+		string levelText = MainGame.Instance.LevelNum + 1 + string.Empty;
+		if (levelText.Length == 1) levelText = "0" + levelText;
 		
-		Number.Text = num;
+		Number.Text = levelText;
 		
 		ShowInterpolator.To(1.0f, 0.5f);
 		shown = true;
