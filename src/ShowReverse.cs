@@ -7,16 +7,16 @@ public class ShowReverse : MonoBehaviour {
 	void Start () {
 	}
 
-	void OnTriggerEnter(Collider c) {
-		Debug.Log(c.gameObject.name);
+	void OnTriggerEnter(Collider other) {
+		Debug.Log(other.gameObject.name);
 		// Layer 9 is the player bus.
-		if (c.gameObject.layer == 9) {
+		if (other.gameObject.layer == 9) {
 			NewPauseMenu.ShowReverse = true;
 		}
 	}
 
-	void OnTriggerExit(Collider c) {
-		if (c.gameObject.layer == 9) {
+	void OnTriggerExit(Collider other) {
+		if (other.gameObject.layer == 9) {
 			NewPauseMenu.ShowReverse = false;
 		}
 	}
