@@ -39,8 +39,8 @@ public class CameraRotateAround : MonoBehaviour
 			Quaternion newRot = Quaternion.AngleAxis(xRotation, new Vector3(0,1,0));
 			
 			Vector3 targetOffset = new Vector3(0f, 6f, 0f);
-			Vector3 pos = around.transform.position + targetOffset;
-			Vector3 targetPos = pos + around.transform.rotation * newRot * new Vector3(0,0,Distance);
+			Vector3 pivot = around.transform.position + targetOffset;
+			Vector3 targetPos = pivot + around.transform.rotation * newRot * new Vector3(0,0,Distance);
 			
 			int mask = 0;
 			mask += (1 << 10);
@@ -48,13 +48,13 @@ public class CameraRotateAround : MonoBehaviour
 			mask += (1 << 14);
 			
 			RaycastHit hit = new RaycastHit();
-			Vector3 des = targetPos - pos;
+			Vector3 toTargetPos = targetPos - pivot;
 			// Cast from the pivot 6 above the target towards the wanted spot, reaching 0.5
 			// further, against layers 10, 13 and 14 only; a hit sets the camera 0.5 short of the
 			// surface, back towards the pivot.
-			if (Physics.Raycast(around.transform.position + targetOffset, des.normalized, out hit, des.magnitude+0.5f, mask))
+			if (Physics.Raycast(around.transform.position + targetOffset, toTargetPos.normalized, out hit, toTargetPos.magnitude+0.5f, mask))
 			{
-				targetPos = hit.point - des.normalized*0.5f;
+				targetPos = hit.point - toTargetPos.normalized*0.5f;
 			}
 			
 			transform.position = targetPos;
