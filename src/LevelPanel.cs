@@ -190,7 +190,7 @@ public class LevelPanel : MonoBehaviour
 			firstFrame = false;
 		}
 		
-		float Ratio = ((float)Camera.pixelWidth / (float)Camera.pixelHeight);
+		float Ratio = ((float)Camera.pixelWidth / Camera.pixelHeight);
 		for(int i = 0; i < Foregrounds.Length; i++)
 		{
 			if(selectedLevel == i)
