@@ -460,14 +460,14 @@ public static class WorldScene
 	{
 		QualityManager q = go.AddComponent<QualityManager>();
 		q.Materials = new List<Material>();
-		q.SubMaterials = new List<QualityManager.List0>();
-		q.SubMaterialsNums = new List<QualityManager.List1>();
-		q.RenderersIndex = new List<QualityManager.List1>();
-		q.Renderers = new List<QualityManager.List2>();
+		q.SubMaterials = new List<QualityManager.MaterialList>();
+		q.SubMaterialsNums = new List<QualityManager.IntList>();
+		q.RenderersIndex = new List<QualityManager.IntList>();
+		q.Renderers = new List<QualityManager.RendererList>();
 		q.Busses = new List<RandomBus>();
 		q.QualityLevels = new List<string> { "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-		q.DisableObjects = new List<QualityManager.List3>();
-		for (int i = 0; i < 10; i++) q.DisableObjects.Add(new QualityManager.List3());
+		q.DisableObjects = new List<QualityManager.GameObjectList>();
+		for (int i = 0; i < 10; i++) q.DisableObjects.Add(new QualityManager.GameObjectList());
 	}
 
 	/// <summary>ColliderUpdater over a 4x4 grid of 50 m zones covering +-100, one barrier post in

@@ -27,7 +27,7 @@ public class LevelLoader : MonoBehaviour {
 		protected bool loadingLevel;
 		protected int loadingLevelNum;
 		public static bool IsLoading;
-		protected float LagCompensy;
+		protected float SlowFrameTime;
 
 		protected float waitingTimer;
 
@@ -124,21 +124,21 @@ public class LevelLoader : MonoBehaviour {
 			FromGame = true;
 		}
 
-		protected float DoLoad;
+		protected float LoadDelay;
 		/// <summary>
 		/// Frames slower than 0.1 s are skipped until 10 s of them pile up, so a hitch does not
 		/// jump the fade or the countdown.
 		/// </summary>
 		void Update() {
 			if (Time.unscaledDeltaTime > 0.1f) {
-				LagCompensy += Time.unscaledDeltaTime;
-				if (LagCompensy < 10f) return;
+				SlowFrameTime += Time.unscaledDeltaTime;
+				if (SlowFrameTime < 10f) return;
 			} else {
-				LagCompensy = 0f;
+				SlowFrameTime = 0f;
 			}
-			if (IsLoading && DoLoad > 0) {
-				DoLoad -= Time.unscaledDeltaTime;
-				if (DoLoad <= 0f) {
+			if (IsLoading && LoadDelay > 0) {
+				LoadDelay -= Time.unscaledDeltaTime;
+				if (LoadDelay <= 0f) {
 					if (loadingLevel) {
 						ShowLoadingScreen = false;
 						loadingLevel = false;
@@ -148,7 +148,7 @@ public class LevelLoader : MonoBehaviour {
 						IsLoading = false;
 						CurrentLoader.allowSceneActivation = true;
 					}
-					DoLoad = 0;
+					LoadDelay = 0;
 				}
 			}
 			if (ShowLoadingScreen) {
@@ -178,12 +178,12 @@ public class LevelLoader : MonoBehaviour {
 						if (!NeedAd || AdShown) {
 							// Waits a further 0.5 s once the screen is covered and any ad has
 							// shown.
-							if (DoLoad == 0) DoLoad = 0.5f;
+							if (LoadDelay == 0) LoadDelay = 0.5f;
 						}
 					}
 				} else if (Phase == 1f && !CurrentLoader.allowSceneActivation && CurrentLoader.progress == 0.9f) {
 					if (!NeedAd || AdShown) {
-						if (DoLoad == 0) DoLoad = 0.5f;
+						if (LoadDelay == 0) LoadDelay = 0.5f;
 					}
 				}
 			} else if (Phase > 0) {

@@ -12,20 +12,20 @@ public class QualityManager : MonoBehaviour
     public bool FindMaterials = false;
     public List<Material> Materials;
     [System.Serializable]
-    public class List0 { public List<Material> list = new List<Material>(); }
+    public class MaterialList { public List<Material> list = new List<Material>(); }
     [System.Serializable]
-    public class List1 { public List<int> list = new List<int>(); }
+    public class IntList { public List<int> list = new List<int>(); }
     [System.Serializable]
-    public class List2 { public List<Renderer> list = new List<Renderer>(); }
+    public class RendererList { public List<Renderer> list = new List<Renderer>(); }
     [System.Serializable]
-    public class List3 { public List<GameObject> list = new List<GameObject>(); }
-    public List<List0> SubMaterials;
-    public List<List1> SubMaterialsNums;
-    public List<List1> RenderersIndex;
-    public List<List2> Renderers;
+    public class GameObjectList { public List<GameObject> list = new List<GameObject>(); }
+    public List<MaterialList> SubMaterials;
+    public List<IntList> SubMaterialsNums;
+    public List<IntList> RenderersIndex;
+    public List<RendererList> Renderers;
     public List<RandomBus> Busses;
     public List<string> QualityLevels;
-    public List<List3> DisableObjects;
+    public List<GameObjectList> DisableObjects;
 
     public static QualityManager Instance;
     public static int startQuality;
@@ -138,7 +138,7 @@ public class QualityManager : MonoBehaviour
 
         for (int i = 0; i < SubMaterialsNums.Count;i++ )
         {
-            List1 indexList = SubMaterialsNums[i];
+            IntList indexList = SubMaterialsNums[i];
             Material mat = null;
             // The highest listed level that is at or below currentQuality wins.
             for (int j = 0; j <= currentQuality;j++ )
